@@ -1212,7 +1212,8 @@ namespace Prüfsystem.Prueffunktionen
 
         public void Pruefablauf_spz_editor_prf_aktive(bool aktive)
         {
-
+            foreach (pruefung prf in lst_pruefungen)
+                prf.aktiviert = aktive;
         }
 
         /// <summary>

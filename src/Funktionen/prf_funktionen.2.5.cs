@@ -218,7 +218,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 if (cls_mvk_funkt == null)
                 {
                     int idx = -99;
-                    lst_mvk_find(ip, out idx);
+                    lst_mvk_find(ip, ref idx);
                     cls_mvk_funkt = ablauf_Infos.lst_cls_Mvk[idx];
 
                 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using ablauf;
+using static Prüfsystem.Prueffunktionen.ablauf;
 
 namespace Prüfsystem.Prueffunktionen.Funktionen
 {
@@ -578,7 +578,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         /// <param name="ip">IP-Adresse des Moduls als Parameter</param>
         /// <param name="index">Rückgabewert: index des mvk Objekt in der Liste lst_mvk</param>
         /// <returns>true wenn das gesuchte Element gefunden wurde sonst false</returns>
-        private bool lst_mvk_find(string ip, out int index)
+        private bool lst_mvk_find(string ip, ref int index)
         {
             // An empty list and a missing IP both give index -1 and false.
             if (ablauf_Infos.lst_cls_Mvk.Count == 0)
@@ -607,7 +607,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         private void add_lst_mvk(mvk mvk)
         {
             int idx = -99;
-            if (lst_mvk_find(mvk.modul_ip, out idx))
+            if (lst_mvk_find(mvk.modul_ip, ref idx))
             {
                 ablauf_Infos.lst_cls_Mvk.RemoveAt(idx);
             }

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Management.Instrumentation;
 using System.Windows.Forms;
 using Prüfsystem.Geräteklassen;
-using Prüfsystem.Prüfung;
-using mscl;
 
 namespace Prüfsystem.Prueffunktionen.Funktionen
 {

@@ -1,4 +1,4 @@
-using ablauf;
+using static Prüfsystem.Prueffunktionen.ablauf;
 using Prüfsystem.Global;
 using Prüfsystem.Geräteklassen;
 using System;
@@ -15,6 +15,17 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
     /// </summary>
     public partial class prf_funktionen
     {
+        /// <summary>
+        /// Step types the sequence view tells apart, each with the number its name carries.
+        /// </summary>
+        public enum Funktionstype
+        {
+            prf_003_Pruefung = 3,
+            prf_019_Pruefung_Byte = 19,
+            prf_053_SAVE_VALUE_DOUBLE = 53,
+            prf_057_SAVE_VALUE_STRING = 57,
+        }
+
         private NumericUpDown num_001_channel;
         private NumericUpDown num_001_strom;
         private Label lbl_001_strom;
