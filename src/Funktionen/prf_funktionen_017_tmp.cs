@@ -2,8 +2,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
 {
     public partial class prf_funktionen
     {
-        // PLATZHALTER: wird ersetzt (017 make gehört nach prf_funktionen.2.4.cs, 025 init nach prf_funktionen_025.cs)
+        // PLATZHALTER: wird ersetzt (017 make gehört nach prf_funktionen.2.4.cs)
         public bool prf_017_Plasma_Spannungen_make(ref ergebniss result) { return false; }
-        public bool prf_025_Last_set_init() { return true; }
     }
 }
