@@ -101,8 +101,8 @@ public class Bank : IDisposable
     }
 
     /// <summary>The step row whose text holds the step's file name (e.g. "S0"), found by its description.</summary>
-    public ListViewItem Zeile(string schritt) =>
-        pruefungen.Items.Cast<ListViewItem>().First(i => i.Text.StartsWith("\t") && i.Text.Contains("Schritt" + schritt.Substring(1) + " "));
+    public ListViewItem Zeile(string schritt, string test = "") =>
+        pruefungen.Items.Cast<ListViewItem>().First(i => i.Text.StartsWith("\t") && i.Text.Contains("Schritt" + schritt.Substring(1) + " " + test));
 
     public ListViewItem PruefZeile(string name) =>
         pruefungen.Items.Cast<ListViewItem>().First(i => !i.Text.StartsWith("\t") && i.Text.Contains(" - " + name + " - "));
