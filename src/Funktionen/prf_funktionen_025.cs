@@ -12,6 +12,35 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         #region 025_Lastsetzen -> Einstellen der EA-Last
 
         /// <summary>
+        /// Sets the type and a default name, but keeps a name already set. The editor must be built
+        /// before the parameters are loaded, because loading writes into its controls.
+        /// </summary>
+        public bool prf_025_Last_set_init()
+        {
+            this.typ = 25;
+            if (this.Name == null) this.Name = "025_Last_set";
+            this.prf_025_Last_set_editor_init();
+            this.prf_025_Last_set_parameter();
+
+            return (true);
+        }
+
+        private void prf_025_Last_set_parameter()
+        {
+            // Without saved parameters the controls keep their defaults. A mode button is checked
+            // only for the exact text "True".
+            if (this.prf_parameter_lst == null) return;
+
+            for (int i = 0; i < this.prf_parameter_lst.Count; i++)
+            {
+                if (this.prf_parameter_lst[i].name == "rdb_lastset_cc" && this.prf_parameter_lst[i].value_0 != null) this.rdb_lastset_cc.Checked = this.prf_parameter_lst[i].value_0 == "True";
+                else if (this.prf_parameter_lst[i].name == "rdb_lastset_cr" && this.prf_parameter_lst[i].value_0 != null) this.rdb_lastset_cr.Checked = this.prf_parameter_lst[i].value_0 == "True";
+                else if (this.prf_parameter_lst[i].name == "rdb_lastset_aus" && this.prf_parameter_lst[i].value_0 != null) this.rdb_lastset_aus.Checked = this.prf_parameter_lst[i].value_0 == "True";
+                else if (this.prf_parameter_lst[i].name == "txt_lastset_wert" && this.prf_parameter_lst[i].value_0 != null) this.txt_lastset_wert.Text = this.prf_parameter_lst[i].value_0;
+            }
+        }
+
+        /// <summary>
         /// Builds the settings panel for this step: three mutually exclusive mode buttons and one
         /// value field. The value field is meant for the current and resistance modes only.
         /// </summary>
