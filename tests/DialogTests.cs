@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Xunit;
+
+/// <summary>The run's prompts (J11): answered from the test through the message box's buttons.</summary>
+public class DialogTests
+{
+    /// <summary>Clicks the buttons of the next message boxes, in order, from a timer on the test thread.</summary>
+    static void Antworte(params string[] knoepfe)
+    {
+        var offen = new Queue<string>(knoepfe);
+        var t = new Timer { Interval = 100 };
+        t.Tick += (s, e) =>
+        {
+            Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+            Button knopf = box?.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == offen.Peek());
+            if (knopf == null) return;
+            offen.Dequeue();
+            knopf.PerformClick();
+            if (offen.Count == 0) t.Stop();
+        };
+        t.Start();
+    }
+
+    [Fact]
+    public void Hold_on_repeats_the_evaluation_step_until_cancel()
+    {
+        using (var b = new Bank())
+        {
+            b.multimeter.volt = "5";
+            b.Pruefung("T", "Halt", "G1", new[] { Bank.S(26, "cmb_026_range", "10", "num_soll_min", "4", "num_soll_max", "6", "num_soll_wait", "0") });
+            var abl = b.Lauf("T");
+            abl.set_hold_on(true);
+            Antworte("Retry", "Cancel");
+            Assert.True(b.Starte(abl));
+            Assert.Equal(2, Regex.Matches(b.infos.allg.debug_log, "ablauf - hold_ablauf: ").Count);
+            Assert.True(b.ges);
+        }
+    }
+
+    [Theory]
+    [InlineData("Yes")]
+    [InlineData("No")]
+    public void Debug_mode_asks_whether_to_go_on_after_a_failed_step(string antwort)
+    {
+        using (var b = new Bank())
+        {
+            b.infos.debug_modus = true;
+            b.Pruefung("T", "Kaputt", "G1", new[] { Bank.S(26, "cmb_026_range", "10") });
+            Antworte(antwort);
+            Assert.Equal(antwort == "Yes", b.Starte(b.Lauf("T")));
+            Assert.Equal(antwort == "Yes", b.fehler.Contains("forgeführt"));
+            Assert.Equal("NOk (errorcode: 0)", b.Zeile("S0", "Kaputt").SubItems[3].Text);
+        }
+    }
+}
