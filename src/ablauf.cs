@@ -604,8 +604,8 @@ namespace Prüfsystem.Prueffunktionen
                 lst = lst_pruefung.FindItemWithText(name);
                 if (lst == null) return;
                 // Limits are replaced only when the row already shows limits and the result
-                // carries both. Rows filled with "-" keep their dashes.
-                if (ergebniss.min != "" && ergebniss.max != "" && lst.SubItems[1].Text != "" && lst.SubItems[2].Text != "")
+                // carries both; a result without limits (null) leaves the row's limits or dashes.
+                if (!string.IsNullOrEmpty(ergebniss.min) && !string.IsNullOrEmpty(ergebniss.max) && lst.SubItems[1].Text != "" && lst.SubItems[2].Text != "")
                 {
                     lst.SubItems[2].Text = ergebniss.max;
                     lst.SubItems[1].Text = ergebniss.min;

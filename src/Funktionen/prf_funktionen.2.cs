@@ -661,7 +661,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                     double aktStrom = 0;
                     double aktSpannung = 0;
 
-                    for (int A=0; A<= Convert.ToInt32(X_soll_rampen_schrite); A++)
+                    for (int A=0; A< Convert.ToInt32(X_soll_rampen_schrite); A++)
                     {                        
                         // The step is added before each setting, so the first ramp voltage is von
                         // + width (6 V in the example). The start value von itself was already

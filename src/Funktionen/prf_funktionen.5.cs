@@ -131,7 +131,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                     if (cls_mvk_funkt.set_modul_ip(parameter_ip, parameter_mac)) ip = true;
                     step = 6;
                     ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus__make Init Testmodus";
-                    if (ip_only == "False" & cls_mvk_funkt.init_testmodus()) testmodus = true;
+                    if (ip_only == "False" && cls_mvk_funkt.init_testmodus()) testmodus = true;
                     ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus__make Testmodus fertig";
                 }
                 else
