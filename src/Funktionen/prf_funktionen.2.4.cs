@@ -394,6 +394,69 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 else if (rdb_spannung_3v3_iso_b.Checked) txt_Beschreibung.Text = "3v3_iso_b Spannung lesen und vergleichen";
             }
         }
-       
+
+        /// <summary>
+        /// Reads the selected rail from the module (group 0x04, selector 1..12 in the order of the
+        /// description above) in millivolts and rates it in volts against the inclusive limits.
+        /// Returns false if a parameter is missing, no rail is selected, the module does not
+        /// answer, or anything throws (step 99).
+        /// </summary>
+        public bool prf_017_Plasma_Spannungen_make(ref ergebniss result)
+        {
+            try
+            {
+                step = 0;
+                string min = "";
+                string max = "";
+                if (!get_parameter_value("num_soll_min", ref min) ||
+                    !get_parameter_value("num_soll_max", ref max)) return false;
+
+                step = 3;
+                string ip_addr = "";
+                if (!get_parameter_value("txt_spannung_ip", ref ip_addr)) return false;
+                // The selector is the position of the first checked rail in this list, 1 to 12.
+                string[] schienen = { "rdb_spannung_us1fha", "rdb_spannung_3v3_b_fha", "rdb_spannung_vcc_3V3_A",
+                    "rdb_spannung_us1fhb", "rdb_spannung_3v3_a_fhb", "rdb_spannung_vcc_3V3_B",
+                    "rdb_spannung_us2fdoa", "rdb_spannung_3v3_iso_b_fdoa", "rdb_spannung_3v3_iso_a",
+                    "rdb_spannung_us2_fdob", "rdb_spannung_3v3_ios_a_fdob", "rdb_spannung_3v3_iso_b" };
+                byte auswahl = 0;
+                for (int s = 0; s < schienen.Length; s++)
+                {
+                    string rdb = "";
+                    if (!get_parameter_value(schienen[s], ref rdb)) return false;
+                    if (rdb == "True" && auswahl == 0) auswahl = (byte)(s + 1);
+                }
+
+                step = 7;
+                if (cls_mvk_funkt == null)
+                {
+                    int index = -99;
+                    lst_mvk_find(ip_addr, ref index);
+                    cls_mvk_funkt = ablauf_Infos.lst_cls_Mvk[index];
+                }
+
+                step = 8;
+                // With no rail selected nothing is sent and the step fails.
+                if (auswahl == 0) return false;
+                UInt16 millivolt = 0;
+                byte[] read_request = { 0x00, 0x09, 0x00, 0x0A, 0x04, 0x00, 0x00, 0x00, auswahl };
+                if (!cls_mvk_funkt.send_read_request_uint16(read_request, ref millivolt)) return false;
+
+                step = 10;
+                result = new ergebniss();
+                Ergebniss = new ergebniss();
+                Ergebniss.value = millivolt / 1000.0;
+                Ergebniss.SI_Einheit = "V";
+                // A reading of 0 V is shown through the text, as the row shows text for value 0.
+                if (Ergebniss.value == 0) Ergebniss.text = "0 V";
+                Ergebniss.bewertung = Ergebniss.value >= Convert.ToDouble(min) && Ergebniss.value <= Convert.ToDouble(max);
+                return true;
+            }
+            catch
+            {
+                step = 99;
+                return false;
+            }
+        }
     }
 }
