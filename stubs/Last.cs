@@ -12,9 +12,10 @@ namespace Prüfsystem.Geräteklassen
         /// <summary>The voltage at the load's input, set by the host; null while none is connected.</summary>
         public double? spannung;
 
-        public void set_Widerstand_value(double ohm) { modus = betriebsart.widerstand; sollwert = ohm; }
+        // Setting a value puts the load into that mode and switches its input on.
+        public void set_Widerstand_value(double ohm) { modus = betriebsart.widerstand; sollwert = ohm; ausgang = true; }
 
-        public void set_strom_value(double ampere) { modus = betriebsart.strom; sollwert = ampere; }
+        public void set_strom_value(double ampere) { modus = betriebsart.strom; sollwert = ampere; ausgang = true; }
 
         public void set_Output(bool an) { ausgang = an; }
 

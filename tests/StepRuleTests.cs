@@ -48,7 +48,6 @@ public class StepRuleTests
             b.multimeter.ohm = "5000";
             b.multimeter.volt = b.multimeter.strom = "50";
             b.last.set_strom_value(50);
-            b.last.set_Output(true);
             Zeile(Lauf(b, true, Mess(typ, "4", "0")), wert, Gut, "4", "0");
         }
     }

@@ -267,9 +267,8 @@ public class StepTests
     {
         using (var b = new Bank())
         {
-            b.last.set_strom_value(2);
-            b.last.set_Output(true);
-            Zeile(Lauf(b, true, S(29, "num_soll_min", "1", "num_soll_max", "3", "num_soll_wait", "0")), "2 A", Gut, "1", "3");
+            Zeile(Lauf(b, true, S(25, "rdb_lastset_cc", "True", "rdb_lastset_cr", "False", "rdb_lastset_aus", "False", "txt_lastset_wert", "2"),
+                S(29, "num_soll_min", "1", "num_soll_max", "3", "num_soll_wait", "0")), "2 A", Gut, "1", "3");
         }
     }
 
