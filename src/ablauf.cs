@@ -838,7 +838,7 @@ namespace Prüfsystem.Prueffunktionen
         {
             if (ablauf_Infos.hold_on_pruefung == true)
             {
-                if (prf.get_funktionen(prf.bewertung_von).id == funktion.id)
+                if (prf.bewertung_von != -1 && prf.get_funktionen(prf.bewertung_von).id == funktion.id)
                 {
                     bool test = false;
 
@@ -1020,6 +1020,7 @@ namespace Prüfsystem.Prueffunktionen
                                     ablauf_Infos.allg.debug_log += "ablauf - Pruefablauf_starten Ausführen, Funktion Fehler: " + error;
 
                                     funktion.Ergebniss.SI_Einheit = null;
+                                    funktion.Ergebniss.bewertung = false;
                                     funktion.Ergebniss.text = "NOk (errorcode: " + fehlercode + ")";
                                     
                                 }
@@ -1030,10 +1031,10 @@ namespace Prüfsystem.Prueffunktionen
                                 set_listview_ergebnis(func_txt, funktion.Ergebniss, fehler_listview);
                                 if (abbruch == true)
                                 {
-                                    // Before stopping, the test row is filled from its evaluation
+                                    // Before stopping, the test row is filled from the failed
                                     // step, with "Ok" written into both limit columns, and a reset
                                     // is sent to the instruments.
-                                    set_listview_ergebnis(pruefungs_txt, "Ok", "Ok", prf.get_funktionen(prf.bewertung_von).Ergebniss);
+                                    set_listview_ergebnis(pruefungs_txt, "Ok", "Ok", funktion.Ergebniss);
                                     error = error + "\n\n" + " Prüfung wird abgebrochen!";
 
                                     Funktionen.prf_funktionen.ergebniss ergebniss = new Funktionen.prf_funktionen.ergebniss();

@@ -242,6 +242,34 @@ public class AblaufTests
         }
     }
 
+    /// <summary>The failing 026 comes after the evaluation step (1), in a test without one (-1), or before it on a second run of the same ablauf (3).</summary>
+    [Theory]
+    [InlineData(1)]
+    [InlineData(-1)]
+    [InlineData(3)]
+    public void J11_a_failed_step_outside_the_evaluation_step_stops_the_run_shows_the_failure_and_resets(int bewertung)
+    {
+        using (var b = new Bank())
+        {
+            b.multimeter.volt = "5";
+            b.Pruefung("Seq", "Test", "G1", new[] { Bank.S(1, Versorgung), Bank.S(9, Messe24V), Bank.S(26, Multimeter5V), Bank.S(9, Messe24V) }, bewertung);
+            var abl = b.Lauf("Seq");
+            Assert.True(b.Starte(abl), b.fehler);
+
+            b.multimeter.volt = null;
+            b.matrix.set_port(0, 1, 2, true);
+            Assert.False(b.Starte(abl));
+            Assert.False(b.ges);
+            Assert.Contains("Interner Fehler in Schritt:2", b.fehler);
+            Assert.EndsWith("Prüfung wird abgebrochen!", b.fehler);
+            ListViewItem test = b.PruefZeile("Test");
+            Assert.Equal(new[] { "Ok", "Ok", "NOk (errorcode: 2)" }, new[] { test.SubItems[1].Text, test.SubItems[2].Text, test.SubItems[3].Text });
+            Assert.Equal(Color.Red, test.BackColor);
+            Assert.DoesNotContain(true, b.netzteil.ausgang);
+            Assert.Empty(b.matrix.verbindungen);
+        }
+    }
+
     [Fact]
     public void J11_cancel_is_seen_before_the_next_test_and_cleared_for_the_next_run()
     {

@@ -40,6 +40,25 @@ public class DialogTests
         }
     }
 
+    [Fact]
+    public void Hold_on_skips_a_test_without_an_evaluation_step()
+    {
+        using (var b = new Bank())
+        {
+            b.Pruefung("T", "Halt", "G1", new[] { Bank.S(1, "num_001_channel", "3", "num_001_strom", "1", "num_001_spannung", "24"),
+                Bank.S(9, "num_009_channel", "3", "num_soll_min", "23", "num_soll_max", "25") });
+            b.Pruefung("T", "Ohne", "G1", new[] { Bank.S(1, "num_001_channel", "2", "num_001_strom", "1", "num_001_spannung", "12") }, bewertung: -1);
+            var abl = b.Lauf("T");
+            abl.set_hold_on(true);
+            Antworte("Cancel");
+            Assert.True(b.Starte(abl), b.fehler);
+            Assert.True(b.ges);
+            Assert.Single(Regex.Matches(b.infos.allg.debug_log, "ablauf - hold_ablauf: ").Cast<Match>());
+            Assert.Equal(System.Drawing.Color.Beige, b.PruefZeile("Ohne").BackColor);
+            Assert.DoesNotContain(true, b.netzteil.ausgang);
+        }
+    }
+
     [Theory]
     [InlineData("Yes")]
     [InlineData("No")]
