@@ -625,10 +625,12 @@ namespace Prüfsystem.Prueffunktionen
 				funk.Name = name;
 				funk.ablauf_name = ablaufname;
 				funk.load_config_para();
+				// The function is listed before its init, so a stored value the editor cannot show
+				// does not drop it from the test, nor from the file at the next save.
+				funktionen.Add(funk);
 				// The parameters are loaded before the type init runs, so whatever the init method
 				// sets for the type is applied after the stored values.
 				init_funktionen(funk, typ);
-				funktionen.Add(funk);
 
 
 				return true;

@@ -384,9 +384,9 @@ namespace Prüfsystem.Prueffunktionen
                         // The parameter objects are added as they come from the source step.
                         prf_funktionen.add_parameter(para);
                     }
-                    // This sets the final state of every copied step, replacing whatever was set
-                    // above.
-                    prf_funktionen.aktiviert = funktionen_status;
+                    // The copied step keeps the state set above: its source's state with
+                    // funktionen_status, otherwise disabled.
+                    prf_funktionen.aktiviert = funktionen_status && prf_funktionen.aktiviert;
                     prf_copy.add_funktion(prf_funktionen);
                 }
                 prf_copy.save_pruefung(true);
@@ -615,6 +615,8 @@ namespace Prüfsystem.Prueffunktionen
                 {
                     if (ergebniss.SI_Einheit != "" && ergebniss.SI_Einheit != null)
                         lst.SubItems[3].Text = ablauf_Infos.allg.FindePraefix(ergebniss.value, ergebniss.SI_Einheit);
+                    else
+                        lst.SubItems[3].Text = ergebniss.text == "" ? ergebniss.value.ToString() : ergebniss.text;
                 }
                 // A value of exactly 0 shows the result text, which is how text-only results and
                 // error codes reach the row.
@@ -844,6 +846,8 @@ namespace Prüfsystem.Prueffunktionen
 
                     do
                     {
+                        // A failed execution ends the repeat.
+                        test = false;
                         if (prf.execue_funktion(funktion))
                         {
                             string msg_messwert = "";
@@ -941,6 +945,8 @@ namespace Prüfsystem.Prueffunktionen
                 }
 
                 current_idx = 0;
+                // Groups with a failed evaluation in this run; they and the overall result stay NOK.
+                List<string> nio_gruppen = new List<string>();
                 while (current_idx < lst_pruefungen.Count)
                 {
                     // A cancel is seen only between tests, never within one. The flag is cleared
@@ -1057,7 +1063,8 @@ namespace Prüfsystem.Prueffunktionen
 
                             prf.get_funktionen(prf.bewertung_von).get_parameter_min_max(ref min, ref max);
                             set_listview_ergebnis(pruefungs_txt, min, max, prf.get_funktionen(prf.bewertung_von).Ergebniss);
-                            ges_ergebnis = true;
+                            if (prf.get_funktionen(prf.bewertung_von).Ergebniss.bewertung == false) nio_gruppen.Add(prf.Gruppe);
+                            ges_ergebnis = nio_gruppen.Count == 0;
 
                             // A failed evaluation stops the loop only when continue_on_error is
                             // false. The reset after the loop still runs.
@@ -1078,7 +1085,8 @@ namespace Prüfsystem.Prueffunktionen
                             ablauf_Infos.allg.debug_log += "ablauf - Pruefablauf_starten keine Bewertung -> OK";
                         }
 
-                        set_grp_listview_OK(prf.Gruppe);
+                        if (nio_gruppen.Contains(prf.Gruppe)) set_grp_listview_error(prf.Gruppe);
+                        else set_grp_listview_OK(prf.Gruppe);
                     }
                     ablauf_Infos.allg.debug_log += "ablauf - Pruefablauf_starten Fertig";
                     ablauf_Infos.allg.debug_log += "-----------------------------------------------------------";

@@ -113,12 +113,32 @@ public class AblaufTests
 
             Panel schritt = abl.edit_prf_funktion("P2F0");
             ((NumericUpDown)schritt.Controls.Find("num_soll_max", true).Single()).Value = 7;
+            schritt.Controls.Find("txt_Beschreibung", true).Single().Text = "";
+            ((CheckBox)schritt.Controls.Find("chk_aktiviert", true).Single()).Checked = false;
             Klick(schritt, "btn_ok");
             Assert.Null(abl.edit_prf_funktion("fehlt"));
 
             var neu = new ablauf(b.infos, "Seq");
             Assert.Equal("Messung 2", File.ReadAllLines(Path.Combine(b.dir, "Ablauf", "Seq", "pruefung_P2.shsw"))[0].Split(';')[1]);
             Assert.Equal("7", Wert(neu.get_pruefung(1).get_funktionen(0), "num_soll_max"));
+            Assert.False(neu.get_pruefung(1).get_funktionen(0).aktiviert);
+        }
+    }
+
+    /// <summary>A Y rail of the other matrix variant (012) and a range no longer listed (026) stay through load and save.</summary>
+    [Fact]
+    public void J1_J3_stored_values_the_editor_does_not_list_keep_their_steps()
+    {
+        using (var b = new Bank())
+        {
+            b.infos.valdalio_3 = true;
+            b.Pruefung("Seq", "Matrix", "G1", new[] { Bank.S(12, "cmb_matrix_1_y", "12", "cmb_matrix_1_x2", "GND", "cmb_matrix_1_x1", "US1"),
+                Bank.S(26, "cmb_026_range", "7", "num_soll_min", "4", "num_soll_max", "6", "num_soll_wait", "0") });
+            Assert.Equal(2, new ablauf(b.infos, "Seq").get_pruefung(0).get_funktionen_count());
+            Assert.True(new ablauf(b.infos, "Seq").save_ablauf("Seq"));
+            pruefung neu = new ablauf(b.infos, "Seq").get_pruefung(0);
+            Assert.Equal(2, neu.get_funktionen_count());
+            Assert.Equal("12", Wert(neu.get_funktionen(0), "cmb_matrix_1_y"));
         }
     }
 
@@ -201,7 +221,8 @@ public class AblaufTests
             b.multimeter.volt = "9";
             b.Pruefung("Seq", "Dritte", "G2", new[] { Bank.S(1, Versorgung) }, bewertung: -1);
             Assert.True(b.Starte(b.Lauf("Seq"), weiter));
-            Assert.Equal(weiter, b.ges);
+            Assert.False(b.ges);
+            Assert.Equal(weiter, b.gruppen.Items[1].SubItems[1].Text == "error");
             Assert.Equal(Color.Red, b.PruefZeile("Messung").BackColor);
             Assert.Contains("0", b.ok_nio.Items.Cast<string>());
             Assert.Equal(weiter, b.PruefZeile("Dritte").BackColor == Color.Beige);

@@ -7,8 +7,10 @@ using Xunit;
 /// <summary>The run's prompts (J11): answered from the test through the message box's buttons.</summary>
 public class DialogTests
 {
-    /// <summary>Clicks the buttons of the next message boxes, in order, from a timer on the test thread.</summary>
-    static void Antworte(params string[] knoepfe)
+    static Timer Antworte(params string[] knoepfe) => Antworte(null, knoepfe);
+
+    /// <summary>Clicks the buttons of the next message boxes, in order, from a timer on the test thread; vor_klick runs before each click.</summary>
+    static Timer Antworte(System.Action vor_klick, params string[] knoepfe)
     {
         var offen = new Queue<string>(knoepfe);
         var t = new Timer { Interval = 100 };
@@ -18,10 +20,12 @@ public class DialogTests
             Button knopf = box?.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == offen.Peek());
             if (knopf == null) return;
             offen.Dequeue();
+            vor_klick?.Invoke();
             knopf.PerformClick();
             if (offen.Count == 0) t.Stop();
         };
         t.Start();
+        return t;
     }
 
     [Fact]
@@ -37,6 +41,26 @@ public class DialogTests
             Assert.True(b.Starte(abl));
             Assert.Equal(2, Regex.Matches(b.infos.allg.debug_log, "ablauf - hold_ablauf: ").Count);
             Assert.True(b.ges);
+        }
+    }
+
+    /// <summary>After Retry the repeated step fails: the hold ends and the run stops with the step's error, no further prompt.</summary>
+    [Fact]
+    public void Hold_on_ends_when_the_repeated_step_fails()
+    {
+        using (var b = new Bank())
+        {
+            b.multimeter.volt = "5";
+            b.Pruefung("T", "Halt", "G1", new[] { Bank.S(26, "cmb_026_range", "10", "num_soll_min", "4", "num_soll_max", "6", "num_soll_wait", "0") });
+            var abl = b.Lauf("T");
+            abl.set_hold_on(true);
+            // Without the end of the hold, the failing step repeats until the reading is back and prompts again.
+            Timer t = Antworte(() => b.multimeter.volt = null, "Retry", "Cancel");
+            using (new System.Threading.Timer(_ => b.multimeter.volt = "5", null, 3000, System.Threading.Timeout.Infinite))
+                Assert.False(b.Starte(abl));
+            t.Stop();
+            Assert.Contains("Interner Fehler in Schritt:2", b.fehler);
+            Assert.Single(Regex.Matches(b.infos.allg.debug_log, "ablauf - hold_ablauf: ").Cast<Match>());
         }
     }
 

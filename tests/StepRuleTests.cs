@@ -116,11 +116,13 @@ public class StepRuleTests
         }
     }
 
-    [Fact]
-    public void Software_version_in_a_numeric_range_on_a_german_host()
+    [Theory]
+    [InlineData("de-DE")]
+    [InlineData("en-US")]
+    public void Software_version_in_a_numeric_range_on_any_host(string kultur_name)
     {
         var kultur = Thread.CurrentThread.CurrentCulture;
-        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        Thread.CurrentThread.CurrentCulture = new CultureInfo(kultur_name);
         try
         {
             using (var b = new Bank())
@@ -128,6 +130,28 @@ public class StepRuleTests
                 b.Modul().set_antwort(Hex("00-09-00-0A-02-00-00-00-02"), new byte[] { 1, 5, 12, (byte)'7', 3, 0 });
                 Zeile(Lauf(b, true, Testmodus(IP), S(14, Wahl("rdb_swVersion_fdo", Sw, "txt_swVersion_ip", IP,
                     "txt_soll_min", "01.00.00.0.00.00", "txt_soll_max", "01.99.99.9.99.99"))), "01.05.12.7.03.00", Gut);
+            }
+        }
+        finally { Thread.CurrentThread.CurrentCulture = kultur; }
+    }
+
+    /// <summary>Readings with a decimal point from the multimeter (003, 026, 028) and the supply (009) on a German host.</summary>
+    [Theory]
+    [InlineData(3)]
+    [InlineData(9)]
+    [InlineData(26)]
+    [InlineData(28)]
+    public void Device_reading_with_a_decimal_point_on_a_german_host(int typ)
+    {
+        var kultur = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            using (var b = new Bank())
+            {
+                b.multimeter.ohm = b.multimeter.volt = b.multimeter.strom = "4.5";
+                if (typ == 9) Lauf(b, true, Power("1", "4.5"), Volt("1", "4", "6"));
+                else Lauf(b, true, Mess(typ, "4", "6"));
             }
         }
         finally { Thread.CurrentThread.CurrentCulture = kultur; }

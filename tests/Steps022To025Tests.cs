@@ -83,15 +83,18 @@ public class Steps022To025Tests
         }
     }
 
-    [Fact]
-    public void Last_setzen_stellt_Strom_ein()
+    /// <summary>Current mode with a comma value, or off mode saved with an empty value field.</summary>
+    [Theory]
+    [InlineData(false, "2,5")]
+    [InlineData(true, "")]
+    public void Last_setzen_stellt_Strom_ein_oder_aus(bool aus, string wert)
     {
         using (var b = new Bank())
         {
-            Gespeichert(b, Bank.S(25, "rdb_lastset_cc", "True", "rdb_lastset_cr", "False", "rdb_lastset_aus", "False", "txt_lastset_wert", "2,5"));
-            Assert.Equal(gbl_steuer_last.betriebsart.strom, b.last.modus);
-            Assert.Equal(2.5, b.last.sollwert);
+            Gespeichert(b, Bank.S(25, "rdb_lastset_cc", (!aus).ToString(), "rdb_lastset_cr", "False", "rdb_lastset_aus", aus.ToString(), "txt_lastset_wert", wert));
             Assert.True(b.ges, b.fehler);
+            Assert.Equal(aus ? gbl_steuer_last.betriebsart.aus : gbl_steuer_last.betriebsart.strom, b.last.modus);
+            Assert.Equal(aus ? 0 : 2.5, b.last.sollwert);
         }
     }
 }

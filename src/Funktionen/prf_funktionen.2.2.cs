@@ -153,12 +153,12 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 step = 10;
                 result = new ergebniss();
                 Ergebniss = new ergebniss();
-                // These conversions use the current culture, unlike the current step. With a
-                // decimal comma culture, a device reply such as "12.5" would be read differently
-                // than in the invariant culture.
-                Ergebniss.value = Convert.ToDouble(output_volt);
+                // The device reply is parsed with the invariant culture, as in the current step,
+                // so "12.5" is 12.5 under a decimal comma culture too. The limits are saved in
+                // the current culture and read with it.
+                Ergebniss.value = Convert.ToDouble(output_volt, CultureInfo.InvariantCulture);
                 Ergebniss.SI_Einheit = "V";
-                if (Convert.ToDouble(output_volt) >= Convert.ToDouble(soll_volt_min) && Convert.ToDouble(output_volt) <= Convert.ToDouble(soll_volt_max))
+                if (Ergebniss.value >= Convert.ToDouble(soll_volt_min) && Ergebniss.value <= Convert.ToDouble(soll_volt_max))
                     Ergebniss.bewertung = true;
                 else
                     Ergebniss.bewertung = false;

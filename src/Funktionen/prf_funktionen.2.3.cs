@@ -30,11 +30,11 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             if (prf_parameter_lst == null) return;
             for (int i = 0; i < prf_parameter_lst.Count; i++)
             {
-                // A saved value must match an existing entry exactly. Otherwise FindStringExact
-                // returns -1 and the indexer throws out of this method.
-                if (prf_parameter_lst[i].name == "cmb_matrix_1_y" && prf_parameter_lst[i].value_0 != null) cmb_012_matrix_1_y.SelectedItem = cmb_012_matrix_1_y.Items[cmb_012_matrix_1_y.FindStringExact(prf_parameter_lst[i].value_0)];
-                else if (prf_parameter_lst[i].name == "cmb_matrix_1_x2" && prf_parameter_lst[i].value_0 != null) cmb_012_matrix_1_x2.SelectedItem = cmb_012_matrix_1_x2.Items[cmb_012_matrix_1_x2.FindStringExact(prf_parameter_lst[i].value_0)];
-                else if (prf_parameter_lst[i].name == "cmb_matrix_1_x1" && prf_parameter_lst[i].value_0 != null) cmb_012_matrix_1_x1.SelectedItem = cmb_012_matrix_1_x1.Items[cmb_012_matrix_1_x1.FindStringExact(prf_parameter_lst[i].value_0)];
+                // A saved value that matches no entry (a Y rail of the other matrix variant, a pin
+                // name no longer listed) is added to the list, so it is kept and saved again.
+                if (prf_parameter_lst[i].name == "cmb_matrix_1_y" && prf_parameter_lst[i].value_0 != null) cmb_012_matrix_1_y.SelectedIndex = cmb_012_matrix_1_y.FindStringExact(prf_parameter_lst[i].value_0) == -1 ? cmb_012_matrix_1_y.Items.Add(prf_parameter_lst[i].value_0) : cmb_012_matrix_1_y.FindStringExact(prf_parameter_lst[i].value_0);
+                else if (prf_parameter_lst[i].name == "cmb_matrix_1_x2" && prf_parameter_lst[i].value_0 != null) cmb_012_matrix_1_x2.SelectedIndex = cmb_012_matrix_1_x2.FindStringExact(prf_parameter_lst[i].value_0) == -1 ? cmb_012_matrix_1_x2.Items.Add(prf_parameter_lst[i].value_0) : cmb_012_matrix_1_x2.FindStringExact(prf_parameter_lst[i].value_0);
+                else if (prf_parameter_lst[i].name == "cmb_matrix_1_x1" && prf_parameter_lst[i].value_0 != null) cmb_012_matrix_1_x1.SelectedIndex = cmb_012_matrix_1_x1.FindStringExact(prf_parameter_lst[i].value_0) == -1 ? cmb_012_matrix_1_x1.Items.Add(prf_parameter_lst[i].value_0) : cmb_012_matrix_1_x1.FindStringExact(prf_parameter_lst[i].value_0);
             }
         }
 

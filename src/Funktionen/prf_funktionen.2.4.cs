@@ -296,7 +296,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             rdb_spannung_3v3_a_fhb.Size = new System.Drawing.Size(84, 17);
             rdb_spannung_3v3_a_fhb.TabIndex = 72;
             rdb_spannung_3v3_a_fhb.TabStop = true;
-            rdb_spannung_3v3_a_fhb.Text = "3V3_B_FHB";
+            rdb_spannung_3v3_a_fhb.Text = "3V3_A_FHB";
             rdb_spannung_3v3_a_fhb.UseVisualStyleBackColor = true;
             // 
             // rdb_spannung_3v3_iso_a

@@ -160,7 +160,9 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 step = 10;
                 result = new ergebniss();               
                 Ergebniss = new ergebniss();
-                Ergebniss.value= System.Convert.ToDouble(wi_mess_result);
+                // The reading is parsed with the invariant culture, so "4.5E+03" keeps its point
+                // under a decimal comma culture.
+                Ergebniss.value= System.Convert.ToDouble(wi_mess_result, System.Globalization.CultureInfo.InvariantCulture);
                 Ergebniss.SI_Einheit = " Ω";
 
                 if (wi_array.Length>1)
@@ -889,7 +891,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             /// <summary>
             /// The stored parameter names have no "008", unlike the control names, for example
             /// "cmb_matrix_1_y" for cmb_008_matrix_1_y. Renaming either one breaks loading of saved
-            /// steps. A stored text with no matching item throws, as in prf_007_LED_parameter.
+            /// steps. A stored text with no matching item is added to the list, as in step 012.
             /// </summary>
             private void prf_008_matrix_crosspoint_parameter()
             {
@@ -898,11 +900,11 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 for (int A = 0; A < prf_parameter_lst.Count; A++)
                 {
                 if (prf_parameter_lst[A].name == "cmb_matrix_1_y" && prf_parameter_lst[A].value_0 != null)
-                    cmb_008_matrix_1_y.SelectedItem = cmb_008_matrix_1_y.Items[cmb_008_matrix_1_y.FindStringExact(prf_parameter_lst[A].value_0)];
+                    cmb_008_matrix_1_y.SelectedIndex = cmb_008_matrix_1_y.FindStringExact(prf_parameter_lst[A].value_0) == -1 ? cmb_008_matrix_1_y.Items.Add(prf_parameter_lst[A].value_0) : cmb_008_matrix_1_y.FindStringExact(prf_parameter_lst[A].value_0);
                 else if (prf_parameter_lst[A].name == "cmb_matrix_1_x2" && prf_parameter_lst[A].value_0 != null)
-                    cmb_008_matrix_1_x2.SelectedItem = cmb_008_matrix_1_x2.Items[cmb_008_matrix_1_x2.FindStringExact(prf_parameter_lst[A].value_0)];
+                    cmb_008_matrix_1_x2.SelectedIndex = cmb_008_matrix_1_x2.FindStringExact(prf_parameter_lst[A].value_0) == -1 ? cmb_008_matrix_1_x2.Items.Add(prf_parameter_lst[A].value_0) : cmb_008_matrix_1_x2.FindStringExact(prf_parameter_lst[A].value_0);
                 else if (prf_parameter_lst[A].name == "cmb_matrix_1_x1" && prf_parameter_lst[A].value_0 != null)
-                        cmb_008_matrix_1_x1.SelectedItem = cmb_008_matrix_1_x1.Items[cmb_008_matrix_1_x1.FindStringExact(prf_parameter_lst[A].value_0)];
+                        cmb_008_matrix_1_x1.SelectedIndex = cmb_008_matrix_1_x1.FindStringExact(prf_parameter_lst[A].value_0) == -1 ? cmb_008_matrix_1_x1.Items.Add(prf_parameter_lst[A].value_0) : cmb_008_matrix_1_x1.FindStringExact(prf_parameter_lst[A].value_0);
                 }
             }
 

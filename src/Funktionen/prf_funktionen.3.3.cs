@@ -186,7 +186,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             if (txt_nummer != null && !copy) if (txt_nummer.Text != "") nummer = txt_nummer.Text;
             // Unlike number and description, the title is taken even when empty.
             if (txt_titel != null && !copy) Name = txt_titel.Text;
-            if (chk_aktiviert != null && !copy) if (txt_Beschreibung.Text != "") aktiviert = chk_aktiviert.Checked;
+            if (chk_aktiviert != null && !copy) aktiviert = chk_aktiviert.Checked;
             //Paramter ändern in die Datei übernehmen
             try
             {
@@ -287,9 +287,8 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 typ = Convert.ToInt16(cfg[0]);
                 Name = cfg[1];
                 Beschreibung = cfg[2];
-                // aktiviert is only ever set to true here. Any other text leaves the current
-                // value.
-                if (cfg[3] == "True") aktiviert = true;
+                // Only the exact text "True" activates the step; any other text deactivates it.
+                aktiviert = cfg[3] == "True";
                 nummer = cfg[4];
                 prf_parameter_lst = new List<paramteter>();
                 for (int x = 5; x < cfg.Length; x++)
@@ -396,7 +395,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 pal_paramter.Name = "pal_paramter";
                 pal_paramter.Size = new System.Drawing.Size(505, 378);
                 pal_paramter.TabIndex = 37;
-
+                pal_paramter.ResumeLayout();
 
 
                 return pal_paramter;
@@ -511,6 +510,8 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             btn_ok.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             btn_ok.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             btn_ok.UseVisualStyleBackColor = true;
+            // Removed first, so each call leaves one handler and one click saves once.
+            btn_ok.Click -= new System.EventHandler(btn_ok_Click);
             btn_ok.Click += new System.EventHandler(btn_ok_Click);
 
             return grp_edit_prüfung_allgemein;

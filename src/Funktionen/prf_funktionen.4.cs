@@ -75,7 +75,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 try
                 {
                     step = 8;
-                    System.Net.NetworkInformation.Ping sender = new System.Net.NetworkInformation.Ping();
+                    using System.Net.NetworkInformation.Ping sender = new System.Net.NetworkInformation.Ping();
                     // Waits at most 1000 ms for the echo reply.
                     System.Net.NetworkInformation.PingReply reply = sender.Send(ping_ip, 1000);
                     Ergebniss.text = reply.Status.ToString();

@@ -315,11 +315,13 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 // The rating starts as bad and is set to good only by one of the two checks below.
                 this.Ergebniss.bewertung = false;
 
+                // The dots are dropped before the numeric compare, so "01.05.12.7.03.00" is read as
+                // 1051270300 in every culture; a letter in the version leads to the text compare.
                 try
                 {
-                    double min = Convert.ToDouble(txt_soll_min);
-                    double max = Convert.ToDouble(txt_soll_max);
-                    double result_value = Convert.ToDouble(version);
+                    double min = Convert.ToDouble(txt_soll_min.Replace(".", ""));
+                    double max = Convert.ToDouble(txt_soll_max.Replace(".", ""));
+                    double result_value = Convert.ToDouble(version.Replace(".", ""));
                     if (result_value >= min && result_value <= max) this.Ergebniss.bewertung = true;
                 }   
                 catch { if (version == txt_soll_min || version == txt_soll_max) this.Ergebniss.bewertung = true; }

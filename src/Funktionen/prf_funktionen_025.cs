@@ -168,8 +168,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             if (this.rdb_lastset_aus.Checked)
             {
                 this.txt_Beschreibung.Text = "Stelle Last aus";
-                // Off mode stores "0" so that prf_025_Last_set_make can still parse the value,
-                // since it converts the value before it looks at the mode.
+                // Off mode stores "0" as the value, which prf_025_Last_set_make does not read.
                 this.txt_lastset_wert.Text = "0";
             }
         }
@@ -192,9 +191,9 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 string rdb_lastset_aus_check = "";
 
                 #region Paramter auslesen
-                // All four parameters must be present. The first missing one ends the step with
-                // false.
-                if (!this.get_parameter_value("rdb_lastset_cr", ref rdb_lastset_cr_check) || !this.get_parameter_value("rdb_lastset_cc", ref rdb_lastset_cc_check) || !this.get_parameter_value("rdb_lastset_aus", ref rdb_lastset_aus_check) ||!this.get_parameter_value("txt_lastset_wert", ref txt_lastset_wert_value))
+                // All four parameters must be present, the value only outside off mode. The first
+                // missing one ends the step with false.
+                if (!this.get_parameter_value("rdb_lastset_cr", ref rdb_lastset_cr_check) || !this.get_parameter_value("rdb_lastset_cc", ref rdb_lastset_cc_check) || !this.get_parameter_value("rdb_lastset_aus", ref rdb_lastset_aus_check) ||(!this.get_parameter_value("txt_lastset_wert", ref txt_lastset_wert_value) && rdb_lastset_aus_check != "True"))
                 {
                     return false;
                 }
@@ -202,9 +201,9 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
 
                 this.step = 1;
                 // The comma becomes a dot, so "2,5" parses as 2.5 with the invariant culture.
-                // Empty text, or text with both separators such as "1.000,5", throws and ends in
-                // the catch.
-                double value0 = Convert.ToDouble(txt_lastset_wert_value.Replace(",", "."), CultureInfo.InvariantCulture);
+                // Off mode does not read the value. Otherwise empty text, or text with both
+                // separators such as "1.000,5", throws and ends in the catch.
+                double value0 = rdb_lastset_aus_check == "True" ? 0 : Convert.ToDouble(txt_lastset_wert_value.Replace(",", "."), CultureInfo.InvariantCulture);
                 // Only the exact text "True" selects a mode. If none matches, nothing is sent and
                 // the step still returns true.
                 if (rdb_lastset_cr_check == "True") this.dev_last.set_Widerstand_value(value0);

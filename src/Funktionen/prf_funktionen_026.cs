@@ -202,9 +202,9 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 result = new ergebniss();
                 this.Ergebniss = new ergebniss();
 
-                // Parsed with the current culture. Text that cannot be parsed throws and ends in
-                // the catch with step 99.
-                this.Ergebniss.value = Convert.ToDouble(result_txt);
+                // Parsed with the invariant culture, so the point of "4.5" stays a decimal point.
+                // Text that cannot be parsed throws and ends in the catch with step 99.
+                this.Ergebniss.value = Convert.ToDouble(result_txt, System.Globalization.CultureInfo.InvariantCulture);
                 this.Ergebniss.SI_Einheit = "V";
 
                 // Both limits are inclusive. A max above 0 gives a window: with min 4.5 and max

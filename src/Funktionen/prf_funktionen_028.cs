@@ -211,7 +211,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                     result = new ergebniss();
                     this.Ergebniss = new ergebniss();
 
-                    this.Ergebniss.value = Convert.ToDouble(result_txt);
+                    this.Ergebniss.value = Convert.ToDouble(result_txt, System.Globalization.CultureInfo.InvariantCulture);
                     this.Ergebniss.SI_Einheit = "A";
 
                     // The limits are inclusive: with min 0.0010 and max 0.0020, a reading of
