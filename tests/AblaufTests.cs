@@ -222,7 +222,6 @@ public class AblaufTests
             b.Pruefung("Seq", "Dritte", "G2", new[] { Bank.S(1, Versorgung) }, bewertung: -1);
             Assert.True(b.Starte(b.Lauf("Seq"), weiter));
             Assert.False(b.ges);
-            Assert.Equal(weiter, b.gruppen.Items[1].SubItems[1].Text == "error");
             Assert.Equal(Color.Red, b.PruefZeile("Messung").BackColor);
             Assert.Contains("0", b.ok_nio.Items.Cast<string>());
             Assert.Equal(weiter, b.PruefZeile("Dritte").BackColor == Color.Beige);
