@@ -253,7 +253,7 @@ namespace Prüfsystem.Prueffunktionen
 			else if (typ == 3)
 			{
 
-				funktion.prf_003_Wiederstand_init();
+				funktion.prf_003_Wiederstandsmessung_init();
 			}
 			else if (typ == 4)
 			{
@@ -268,7 +268,7 @@ namespace Prüfsystem.Prueffunktionen
 			else if (typ == 6)
 			{
 
-				funktion.prf_006_PowerRampe_init();
+				funktion.prf_006_PowerRampeBisStrom_init();
 			}
 			else if (typ == 7)
 			{
@@ -378,11 +378,11 @@ namespace Prüfsystem.Prueffunktionen
 			else if (typ == 28)
 			{
 
-				funktion.prf_028_Spannungsmessung_init();
+				funktion.prf_028_Strommessung_init();
 			}
 			else if (typ == 29)
 			{
-				funktion.prf_029_Spannungsmessung_init();
+				funktion.prf_029_Strommessung_init();
 			}
 			else if (typ == 30)
 			{
@@ -424,7 +424,7 @@ namespace Prüfsystem.Prueffunktionen
 			else if (funktion.typ == 3)
 			{
 
-				return funktion.prf_003_Wiederstand_make(ref erg);
+				return funktion.prf_003_Wiederstandsmessung_make(ref erg);
 			}
 			else if (funktion.typ == 4)
 			{
@@ -444,12 +444,12 @@ namespace Prüfsystem.Prueffunktionen
 			else if (funktion.typ == 7)
 			{
 
-				return funktion.prf__007_LED_make(ref erg);
+				return funktion.prf_007_LED_make(ref erg);
 			}
 			else if (funktion.typ == 8)
 			{
 
-				return funktion.prf_008_matrix_crosspoint_make(ref erg);
+				return funktion.prf_008_matrix_set_cross_make(ref erg);
 			}
 			else if (funktion.typ == 9)
 			{
@@ -464,12 +464,12 @@ namespace Prüfsystem.Prueffunktionen
 			else if (funktion.typ == 11)
 			{
 
-				return funktion.prf_011_plasma_testmodus__make(ref erg);
+				return funktion.prf_011_plasma_testmodus_make(ref erg);
 			}
 			else if (funktion.typ == 12)
 			{
 
-				return funktion.prf_012_matrix_crosspoint_make(ref erg);
+				return funktion.prf_012_matrix_clr_cross_make(ref erg);
 			}
 			else if (funktion.typ == 13)
 			{
@@ -529,7 +529,7 @@ namespace Prüfsystem.Prueffunktionen
 			else if (funktion.typ == 24)
 			{
 
-				return funktion.prf_024_Plasma_IO_editor_make(ref erg);
+				return funktion.prf_024_Plasma_IO_make(ref erg);
 			}
 			else if (funktion.typ == 25)
 			{
@@ -549,22 +549,22 @@ namespace Prüfsystem.Prueffunktionen
 			else if (funktion.typ == 28)
 			{
 
-				return funktion.prf_028_Spannungsmessung_make(ref erg);
+				return funktion.prf_028_Strommessung_make(ref erg);
 			}
 			else if (funktion.typ == 29)
 			{
 
-				return funktion.prf_029_Spannungsmessung_make(ref erg);
+				return funktion.prf_029_Strommessung_make(ref erg);
 			}
 			else if (funktion.typ == 30)
 			{
 
-				return funktion.prf_030_Plasma_PWM_editor_make(ref erg);
+				return funktion.prf_030_Plasma_PWM_make(ref erg);
 			}
 			else if (funktion.typ == 31)
 			{
 
-				return funktion.prf_031_ping_make(ref erg);
+				return funktion.prf_031_Ping_make(ref erg);
 			}
 			else
 				return false;

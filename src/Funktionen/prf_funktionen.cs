@@ -814,7 +814,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         /// <summary>
         /// Initailisierung der Prüfung 003_Wiederstand
         /// </summary>
-        public bool prf_003_Wiederstand_init()
+        public bool prf_003_Wiederstandsmessung_init()
         {
             typ = 3;
             if (Name == null)

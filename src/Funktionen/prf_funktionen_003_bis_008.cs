@@ -83,7 +83,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             this.num_soll_max.Size = new System.Drawing.Size(107, 20);
             this.num_soll_max.TabIndex = 24;
             // A max of 0 means there is no upper limit; see the evaluation in
-            // prf_003_Wiederstand_make.
+            // prf_003_Wiederstandsmessung_make.
             this.num_soll_max.Maximum = 1999999999;
             // 
             // lbl_soll_max
@@ -123,7 +123,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         /// ergebniss. It returns false if a parameter is missing, the meter reports "-99" or any
         /// exception occurs. Otherwise it returns true, even when the verdict is a fail.
         /// </summary>
-        public bool prf_003_Wiederstand_make(ref ergebniss result)
+        public bool prf_003_Wiederstandsmessung_make(ref ergebniss result)
         {
             try
             {
@@ -396,13 +396,13 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
 
         #region  006 PowerRampe bis Strom   
 
-            public bool prf_006_PowerRampe_init()
+            public bool prf_006_PowerRampeBisStrom_init()
             {
                 typ = 6;
                 if (Name == null) Name = "006_PowerRampe_bis_Strom" ;
 
                 prf_006_PowerRampeBisStrom_editor_init();
-                prf_006_PowerRampeBisStromg_parameter();
+                prf_006_PowerRampeBisStrom_parameter();
                 return true;
             }
 
@@ -410,7 +410,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             /// Copies the stored ramp parameters into the editor. The same exception rules as in
             /// prf_004_Warten_parameter apply.
             /// </summary>
-            private void prf_006_PowerRampeBisStromg_parameter()
+            private void prf_006_PowerRampeBisStrom_parameter()
             {
                 if (this.prf_parameter_lst == null) return;
 
@@ -775,7 +775,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             this.cmb_007_led_auswahl.Size = new System.Drawing.Size(55, 20);
             this.cmb_007_led_auswahl.TabIndex = 27;
 
-            // Each item text must have a matching branch in prf__007_LED_make, because the
+            // Each item text must have a matching branch in prf_007_LED_make, because the
             // comparison there is an exact string match. An item without a branch makes the step
             // fail with step 98.
             this.cmb_007_led_auswahl.Items.Add("rot");
@@ -806,7 +806,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         /// Maps the chosen LED state to a reference file and runs the camera check. The camera's
         /// Item1 becomes the verdict, and its Item2 becomes the result text.
         /// </summary>
-        public bool prf__007_LED_make(ref ergebniss result)
+        public bool prf_007_LED_make(ref ergebniss result)
         {
             try
             {
@@ -883,8 +883,8 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 this.typ = 8;
                 if (this.Name == null) this.Name = "008_matrix_set_crosspoint";
 
-                prf_008_matrix_crosspoint_editor_init();
-                prf_008_matrix_crosspoint_parameter();
+                prf_008_matrix_set_cross_editor_init();
+                prf_008_matrix_set_cross_parameter();
                 return true;
             }
 
@@ -893,7 +893,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             /// "cmb_matrix_1_y" for cmb_008_matrix_1_y. Renaming either one breaks loading of saved
             /// steps. A stored text with no matching item is added to the list, as in step 012.
             /// </summary>
-            private void prf_008_matrix_crosspoint_parameter()
+            private void prf_008_matrix_set_cross_parameter()
             {
                 if (this.prf_parameter_lst == null) return;
 

@@ -14,7 +14,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         /// ("cmb_matrix_1_x1" and so on) differ from the field names, and the run method looks its
         /// parameters up by these Name strings, so renaming a control breaks the lookup.
         /// </summary>
-        private void prf_008_matrix_crosspoint_editor_init()
+        private void prf_008_matrix_set_cross_editor_init()
         {
             grp_parameter = new GroupBox();
             cmb_008_matrix_1_x1 = new ComboBox();
@@ -131,7 +131,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         /// and always rates the step as passed with value 0. Any exception, such as a non-numeric Y
         /// text, ends in step 99 and false.
         /// </summary>
-        public bool prf_008_matrix_crosspoint_make(ref ergebniss result)
+        public bool prf_008_matrix_set_cross_make(ref ergebniss result)
         {
             try
             {

@@ -51,7 +51,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         /// adapter fallback, 99 for an exception. Returns true once it has run, with the verdict in
         /// Ergebniss.bewertung.
         /// </summary>
-        public bool prf_011_plasma_testmodus__make(ref ergebniss result)
+        public bool prf_011_plasma_testmodus_make(ref ergebniss result)
         {
             try
             {
@@ -82,13 +82,13 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 // later steps. Otherwise a new instance is made for the selected module type.
                 if (!lst_mvk_find(parameter_ip, ref pos))
                 {
-                    ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus__make Init neues Modul";
+                    ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus_make Init neues Modul";
                     if (parameter_mvksafety == "True") cls_mvk_funkt = new mvk(new MVKSafety(), null);
                     else if (parameter_mvkplasma == "True") cls_mvk_funkt = new mvk(null, new MVKPlasma(ablauf_Infos.allg));
                 }
                 else
                 {
-                    ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus__make Suche Modul, gefunden: " + pos.ToString();
+                    ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus_make Suche Modul, gefunden: " + pos.ToString();
                     cls_mvk_funkt = ablauf_Infos.lst_cls_Mvk[pos];
                 }
 
@@ -101,38 +101,38 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
 
                     step = 4;
 
-                    ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus__make setze Nezwerkadapter: " + netzwerkadapter;
+                    ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus_make setze Nezwerkadapter: " + netzwerkadapter;
                     string[] textSplit = netzwerkadapter.Split(new string[] { "rpcap" }, StringSplitOptions.None);
                     string adapter = "rpcap" + textSplit[1];
 
                     if (!cls_mvk_funkt.init(adapter))
                     {
-                        ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus__make Netzwerkadapter wurde mit dem Adaptername nicht gefunden. Suche eigenen Adapter";
+                        ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus_make Netzwerkadapter wurde mit dem Adaptername nicht gefunden. Suche eigenen Adapter";
                         step = 40;
                         string[] strAdapter_ip = parameter_ip.Split(new string[] { "." }, StringSplitOptions.None);
                         string adapter_name = "";
                         if (!cls_mvk_funkt.get_adapter_by_ip(strAdapter_ip[0], strAdapter_ip[1], strAdapter_ip[2], ref adapter_name))
                         {
-                            ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus__make Netzwerkadapter wurde mit IP Adresse nicht gefunden. Fehler";
+                            ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus_make Netzwerkadapter wurde mit IP Adresse nicht gefunden. Fehler";
                             step = 50;
                             return false;
                         }
                         if (!cls_mvk_funkt.init(adapter_name))
                         {
-                            ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus__make Netzwerkadapter wurde mit IP Adresse gefunden konnte aber nicht Initialisert werden. Fehler";
+                            ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus_make Netzwerkadapter wurde mit IP Adresse gefunden konnte aber nicht Initialisert werden. Fehler";
                             step = 60;
                             return false;
                         }
                     }
-                    ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus__make Netzwerkadapter initialisiert";
+                    ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus_make Netzwerkadapter initialisiert";
                     step = 5;
 
-                    ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus__make Setzte IP für MAC: " + parameter_ip + " " + parameter_mac;
+                    ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus_make Setzte IP für MAC: " + parameter_ip + " " + parameter_mac;
                     if (cls_mvk_funkt.set_modul_ip(parameter_ip, parameter_mac)) ip = true;
                     step = 6;
-                    ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus__make Init Testmodus";
+                    ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus_make Init Testmodus";
                     if (ip_only == "False" && cls_mvk_funkt.init_testmodus()) testmodus = true;
-                    ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus__make Testmodus fertig";
+                    ablauf_Infos.allg.debug_log += "prf_011_plasma_testmodus_make Testmodus fertig";
                 }
                 else
                 {

@@ -19,13 +19,13 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         {
             typ = 12;
             if (Name == null) Name = "012_matrix_clr_crosspoint";
-            prf_012_matrix_crosspoint_editor_init();
-            prf_012_matrix_crosspoint_parameter();
+            prf_012_matrix_clr_cross_editor_init();
+            prf_012_matrix_clr_cross_parameter();
             return true;
         }
 
 
-        private void prf_012_matrix_crosspoint_parameter()
+        private void prf_012_matrix_clr_cross_parameter()
         {
             if (prf_parameter_lst == null) return;
             for (int i = 0; i < prf_parameter_lst.Count; i++)
@@ -38,7 +38,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             }
         }
 
-        private void prf_012_matrix_crosspoint_editor_init()
+        private void prf_012_matrix_clr_cross_editor_init()
         {
             grp_parameter = new GroupBox();
             cmb_012_matrix_1_x1 = new ComboBox();
@@ -124,7 +124,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             
         }
 
-        public bool prf_012_matrix_crosspoint_make(ref ergebniss result)
+        public bool prf_012_matrix_clr_cross_make(ref ergebniss result)
         {
             try
             {

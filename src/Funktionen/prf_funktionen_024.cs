@@ -49,7 +49,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         private void prf_024_Plasma_IO_editor_init()
         {
             // Control Names are the parameter keys used by save_config_para and
-            // prf_024_Plasma_IO_editor_make.
+            // prf_024_Plasma_IO_make.
             grp_parameter = new System.Windows.Forms.GroupBox();
             lbl_plasmaio_portpin = new System.Windows.Forms.Label();
             cmb_plasmaio_portpin = new System.Windows.Forms.ComboBox();
@@ -169,7 +169,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         /// </summary>
         /// <param name="result">Rückgabewert der Prüfung</param>
         /// <returns>true wenn es funktioniert hat</returns>
-        public bool prf_024_Plasma_IO_editor_make(ref ergebniss result)
+        public bool prf_024_Plasma_IO_make(ref ergebniss result)
         {
             try
             {

@@ -14,17 +14,17 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         /// Sets type 28 and a default name unless one is already set. The editor is built before
         /// the parameters, because loading writes into its controls.
         /// </summary>
-        public bool prf_028_Spannungsmessung_init()
+        public bool prf_028_Strommessung_init()
         {
             this.typ = 28;
             if (this.Name == null) this.Name = "028_Multimeter_Strommessung";
-            this.prf_028_Spannungsmessung_editor_init();
-            this.prf_028_Spannungsmessung_parameter();
+            this.prf_028_Strommessung_editor_init();
+            this.prf_028_Strommessung_parameter();
 
             return (true);
         }
 
-        private void prf_028_Spannungsmessung_parameter()
+        private void prf_028_Strommessung_parameter()
         {
 
             if (this.prf_parameter_lst == null) return;
@@ -40,7 +40,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             }
         }
 
-        private void prf_028_Spannungsmessung_editor_init()
+        private void prf_028_Strommessung_editor_init()
         {
             #region Control-Initialisation
 
@@ -144,7 +144,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         }
         #endregion
 
-        public bool prf_028_Spannungsmessung_make(ref ergebniss result)
+        public bool prf_028_Strommessung_make(ref ergebniss result)
         {
             try
             {

@@ -10,17 +10,17 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         /// Sets type 29 and a default name unless one is already set. The editor is built first
         /// because the parameter loading below writes into its controls.
         /// </summary>
-        public bool prf_029_Spannungsmessung_init()
+        public bool prf_029_Strommessung_init()
         {
             this.typ = 29;
             if (this.Name == null) this.Name = "029_Last_Strommessung";
-            this.prf_029_Spannungsmessung_editor_init();
-            this.prf_029_Spannungsmessung_parameter();
+            this.prf_029_Strommessung_editor_init();
+            this.prf_029_Strommessung_parameter();
 
             return (true);
         }
 
-        private void prf_029_Spannungsmessung_parameter()
+        private void prf_029_Strommessung_parameter()
         {
 
             if (this.prf_parameter_lst == null) return;
@@ -35,7 +35,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         }
 
         //Paramter zur Prüfung
-        private void prf_029_Spannungsmessung_editor_init()
+        private void prf_029_Strommessung_editor_init()
         {
 
             // Builds a new grp_parameter holding the min, max and wait controls. Each control's
@@ -144,7 +144,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         /// </summary>
         /// <param name="result">Rückgabewert der Prüfung</param>
         /// <returns>true wenn es funktioniert hat</returns>
-        public bool prf_029_Spannungsmessung_make(ref ergebniss result)
+        public bool prf_029_Strommessung_make(ref ergebniss result)
         {
             System.Threading.Thread.Sleep(100);
             try

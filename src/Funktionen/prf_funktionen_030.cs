@@ -59,7 +59,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         private void prf_030_Plasma_PWM_editor_init()
         {
             // Replaces any earlier grp_parameter. Control Names are the parameter keys used by
-            // save_config_para and prf_030_Plasma_PWM_editor_make.
+            // save_config_para and prf_030_Plasma_PWM_make.
             grp_parameter = new System.Windows.Forms.GroupBox();
             lbl_plasmaio_pwm = new System.Windows.Forms.Label();
             cmb_plasmaio_pwm = new System.Windows.Forms.ComboBox();
@@ -186,7 +186,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         /// </summary>
         /// <param name="result">Rückgabewert der Prüfung</param>
         /// <returns>true wenn es funktioniert hat</returns>
-        public bool prf_030_Plasma_PWM_editor_make(ref ergebniss result)
+        public bool prf_030_Plasma_PWM_make(ref ergebniss result)
         {
             try
             {

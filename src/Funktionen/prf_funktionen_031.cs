@@ -60,7 +60,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         /// Returns false only when the parameter is missing or an exception occurs outside the ping
         /// itself. A failed ping still returns true, with the verdict in Ergebniss.bewertung.
         /// </summary>
-        public bool prf_031_ping_make(ref ergebniss result)
+        public bool prf_031_Ping_make(ref ergebniss result)
         {
             try
             {
