@@ -208,19 +208,19 @@ namespace Prüfsystem.Prueffunktionen
 		}
 
 		/// <summary>
-		/// fkt an idxx in funktionen löschen
+		/// fkt an idx in funktionen löschen
 		/// </summary>
-		/// <param name="idxx"></param>
-		public void del_funktion(int idxx)
+		/// <param name="idx"></param>
+		public void del_funktion(int idx)
 		{
 
 			if (check_editor_freigabe())
 			{
 				// The function's stored parameters are removed before it leaves the list, and the
 				// step is saved straight away, so the deletion cannot be undone by reloading.
-				funktionen[idxx].del_config_para();
+				funktionen[idx].del_config_para();
 
-				funktionen.RemoveAt(idxx);
+				funktionen.RemoveAt(idx);
 
 				// The save result is ignored; if saving fails, the list in memory and the file on
 				// disk stay different.
@@ -238,7 +238,7 @@ namespace Prüfsystem.Prueffunktionen
 		void init_funktionen(prf_funktionen funktion, int typ)
 		{
 
-			// The type numbers here must match those in execue_funktion and the type written to
+			// The type numbers here must match those in execute_funktion and the type written to
 			// the step file; an unknown type skips init without any error.
 			if (typ == 1)
 			{
@@ -400,7 +400,7 @@ namespace Prüfsystem.Prueffunktionen
 		/// übergebene Funktion passend zu ihrem Typ ausführen
 		/// </summary>
 		/// <param name="funktion"></param>
-		public bool execue_funktion(prf_funktionen funktion)
+		public bool execute_funktion(prf_funktionen funktion)
 		{
 
 			prf_funktionen.ergebniss erg;
@@ -761,7 +761,7 @@ namespace Prüfsystem.Prueffunktionen
 		/// <param name="steuer_last">Last Objekt</param>
 		/// <param name="steuer_multimeter">Multimeter Objekt</param>
 		/// <param name="Kamera">Kamera Objekt</param>
-		public void init_pfr(Prüfsystem.Global.gbl_steuer_netzteil steuer_netzteil,
+		public void init_prf(Prüfsystem.Global.gbl_steuer_netzteil steuer_netzteil,
 			gbl_steuer_matrix steuer_matrix,
 			gbl_steuer_last steuer_last,
 			Prüfsystem.Global.gbl_steuer_multimeter steuer_multimeter,
@@ -774,7 +774,7 @@ namespace Prüfsystem.Prueffunktionen
 			this.steuer_multimeter = steuer_multimeter;
 			this.Kamera = Kamera;
 
-			// Functions added after this call do not get the devices unless init_pfr is called
+			// Functions added after this call do not get the devices unless init_prf is called
 			// again.
 			for (int i = 0; i < funktionen.Count; i++)
 			{

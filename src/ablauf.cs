@@ -496,19 +496,19 @@ namespace Prüfsystem.Prueffunktionen
                 {
                     for (int i = 0; i < prf.get_funktionen_count(); i++)
                     {
-                        Funktionen.prf_funktionen funi = prf.get_funktionen(i);
+                        Funktionen.prf_funktionen funktion = prf.get_funktionen(i);
 
                         string max = "";
                         string min = "";
-                        bool test_args = funi.get_parameter_min_max(ref min, ref max);
+                        bool grenzen_vorhanden = funktion.get_parameter_min_max(ref min, ref max);
 
                         ListViewItem lst_funktion;
                         lst_funktion = new ListViewItem();
                         // Step rows are drawn one point smaller than test rows.
-                        float neueGrobe = lst_funktion.Font.Size - 1;
-                        lst_funktion.Font = new Font("Microsoft Sans Serif", neueGrobe);
-                        lst_funktion.Text = "\t" + funi.nummer + " - " + funi.Beschreibung + " - " + funi.id;
-                        if (test_args == true)
+                        float neueGroesse = lst_funktion.Font.Size - 1;
+                        lst_funktion.Font = new Font("Microsoft Sans Serif", neueGroesse);
+                        lst_funktion.Text = "\t" + funktion.nummer + " - " + funktion.Beschreibung + " - " + funktion.id;
+                        if (grenzen_vorhanden == true)
                         {
                             lst_funktion.SubItems.Add(min);
                             lst_funktion.SubItems.Add(max);
@@ -842,13 +842,13 @@ namespace Prüfsystem.Prueffunktionen
             {
                 if (prf.bewertung_von != -1 && prf.get_funktionen(prf.bewertung_von).id == funktion.id)
                 {
-                    bool test = false;
+                    bool wiederholen = false;
 
                     do
                     {
                         // A failed execution ends the repeat.
-                        test = false;
-                        if (prf.execue_funktion(funktion))
+                        wiederholen = false;
+                        if (prf.execute_funktion(funktion))
                         {
                             string msg_messwert = "";
                             string min = "";
@@ -878,12 +878,12 @@ namespace Prüfsystem.Prueffunktionen
                                     + "[Retry] wird die Prüfung erneut ausgeführt \n" +
                                     "[Cancel] wird der Ablauf fortgesetzt (nächste Prüfung).",
                                     "Prüfablauf angehalten", MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand) == DialogResult.Retry)
-                                test = true;
+                                wiederholen = true;
                             else
-                                test = false;
+                                wiederholen = false;
                         }
                     }
-                    while (test == true);
+                    while (wiederholen == true);
                 }
             }
             return false;
@@ -939,7 +939,7 @@ namespace Prüfsystem.Prueffunktionen
                             continue;
                         }
                     }
-                    lst_pruefungen[i].init_pfr(steuer_netzteil, steuer_matrix, steuer_last, steuer_multimeter, Kamera);
+                    lst_pruefungen[i].init_prf(steuer_netzteil, steuer_matrix, steuer_last, steuer_multimeter, Kamera);
                     if (vorschau == true)
                         lade_ablauf_ansicht(lst_pruefungen[i], ablauf_Infos.erweiterte_ansicht);
                 }
@@ -998,7 +998,7 @@ namespace Prüfsystem.Prueffunktionen
                                 // A failing step stops the run unless debug mode is on and the
                                 // user chooses to continue. In either case the step row shows "NOk
                                 // (errorcode: step)" and turns beige.
-                                if (!prf.execue_funktion(funktion))
+                                if (!prf.execute_funktion(funktion))
                                 {
                                     set_listview_error(pruefungs_txt);
                                     set_listview_error(func_txt);
@@ -1095,10 +1095,10 @@ namespace Prüfsystem.Prueffunktionen
 
                 // The instruments are reset after every finished run, including after a cancel or
                 // a failed evaluation.
-                Funktionen.prf_funktionen.ergebniss ergebnissi = new Funktionen.prf_funktionen.ergebniss();
-                Funktionen.prf_funktionen Reset_Funktions = new Funktionen.prf_funktionen(ablauf_Infos);
-                Reset_Funktions.init_devices(steuer_netzteil, steuer_matrix, steuer_last, steuer_multimeter, Kamera);
-                Reset_Funktions.prf_005_Reset_make(ref ergebnissi);
+                Funktionen.prf_funktionen.ergebniss ergebniss_ende = new Funktionen.prf_funktionen.ergebniss();
+                Funktionen.prf_funktionen Reset_Funktion_Ende = new Funktionen.prf_funktionen(ablauf_Infos);
+                Reset_Funktion_Ende.init_devices(steuer_netzteil, steuer_matrix, steuer_last, steuer_multimeter, Kamera);
+                Reset_Funktion_Ende.prf_005_Reset_make(ref ergebniss_ende);
 
                 ablauf_Infos.allg.debug_log += "ablauf - Fertig";
                 prf_abbrechen = false;
@@ -1185,32 +1185,32 @@ namespace Prüfsystem.Prueffunktionen
                 {
                     for (int i = 0; i < prf.get_funktionen_count(); i++)
                     {
-                        Funktionen.prf_funktionen funi = prf.get_funktionen(i);
+                        Funktionen.prf_funktionen funktion = prf.get_funktionen(i);
 
                         string max = "";
                         string min = "";
-                        bool test_args = funi.get_parameter_min_max(ref min, ref max);
+                        bool grenzen_vorhanden = funktion.get_parameter_min_max(ref min, ref max);
 
                         ListViewItem lst_funktion;
                         lst_funktion = new ListViewItem();
-                        float neueGrobe = lst_funktion.Font.Size - 1;
-                        lst_funktion.Font = new Font("Microsoft Sans Serif", neueGrobe);
-                        lst_funktion.Text = "\t\t" + funi.nummer + " - " + funi.Beschreibung;
+                        float neueGroesse = lst_funktion.Font.Size - 1;
+                        lst_funktion.Font = new Font("Microsoft Sans Serif", neueGroesse);
+                        lst_funktion.Text = "\t\t" + funktion.nummer + " - " + funktion.Beschreibung;
 
-                        if (test_args == true)
+                        if (grenzen_vorhanden == true)
                         {
                             lst_funktion.SubItems.Add(min);
                             lst_funktion.SubItems.Add(max);
-                            lst_funktion.SubItems.Add(funi.id);
+                            lst_funktion.SubItems.Add(funktion.id);
                         }
                         else
                         {
                             lst_funktion.SubItems.Add("-");
                             lst_funktion.SubItems.Add("-");
-                            lst_funktion.SubItems.Add(funi.id);
+                            lst_funktion.SubItems.Add(funktion.id);
                         }
 
-                        if (prf.aktiviert && funi.aktiviert)
+                        if (prf.aktiviert && funktion.aktiviert)
                             lst_funktion.BackColor = Color.YellowGreen;
 
                         lst_pruefung.Items.Add(lst_funktion);
@@ -1229,7 +1229,7 @@ namespace Prüfsystem.Prueffunktionen
         /// Rebuilds the editor view from the tests in memory, including disabled ones. It needs no
         /// instruments.
         /// </summary>
-        public bool Pruefablauf_spz_editor(ListView lst_pruefung, bool erweitete_ansicht)
+        public bool Pruefablauf_spz_editor(ListView lst_pruefung, bool erweiterte_ansicht)
         {
             ablauf_Infos.allg.debug_log += "ablauf - Pruefablauf_spz_editor: ";
             this.lst_pruefung = lst_pruefung;
@@ -1238,7 +1238,7 @@ namespace Prüfsystem.Prueffunktionen
             clr_lst_pruefung();
             for (int i = 0; i < lst_pruefungen.Count; i++)
             {
-                lade_editor_ansicht(lst_pruefungen[i], erweitete_ansicht);
+                lade_editor_ansicht(lst_pruefungen[i], erweiterte_ansicht);
             }
 
             ablauf_Infos.allg.debug_log += "ablauf - Fertig";
