@@ -626,63 +626,63 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 {
                     step = 0;
                     
-                    string X_soll_chanal = "";
-                    string X_soll_strom = "";
-                    string X_soll_spanung_von = "";
-                    string X_soll_spanung_bis = "";
-                    string X_soll_rampen_schrite = "";
-                    string X_soll_rampen_bis_strom = "";
+                    string soll_channel = "";
+                    string soll_strom = "";
+                    string soll_spannung_von = "";
+                    string soll_spannung_bis = "";
+                    string soll_rampen_schritte = "";
+                    string soll_rampen_bis_strom = "";
 
-                    if (!get_parameter_value("num_006_channel", ref X_soll_chanal) ||
-                        !get_parameter_value("num_006_strom", ref X_soll_strom) ||
-                        !get_parameter_value("num_006_spannung_von", ref X_soll_spanung_von) ||
-                        !get_parameter_value("num_006_spannung_bis", ref X_soll_spanung_bis) ||
-                        !get_parameter_value("num_006_rampen_schritt", ref X_soll_rampen_schrite) ||
-                        !get_parameter_value("num_006_rampe_bis_strom_wert", ref X_soll_rampen_bis_strom))
+                    if (!get_parameter_value("num_006_channel", ref soll_channel) ||
+                        !get_parameter_value("num_006_strom", ref soll_strom) ||
+                        !get_parameter_value("num_006_spannung_von", ref soll_spannung_von) ||
+                        !get_parameter_value("num_006_spannung_bis", ref soll_spannung_bis) ||
+                        !get_parameter_value("num_006_rampen_schritt", ref soll_rampen_schritte) ||
+                        !get_parameter_value("num_006_rampe_bis_strom_wert", ref soll_rampen_bis_strom))
                      {
                          return false;
                      }
 
                      step = 3;
-                     int channel = Convert.ToInt16(X_soll_chanal);
+                     int channel = Convert.ToInt16(soll_channel);
 
                      // Voltage and current limit are written before the output is switched on, so
                      // the channel is enabled with these settings.
-                     this.dev_netzteil.set_volt(Convert.ToInt16(X_soll_chanal), X_soll_spanung_von);
-                     this.dev_netzteil.set_curr(Convert.ToInt16(X_soll_chanal), X_soll_strom);
-                     this.dev_netzteil.set_output(Convert.ToInt16(X_soll_chanal), true);
+                     this.dev_netzteil.set_volt(Convert.ToInt16(soll_channel), soll_spannung_von);
+                     this.dev_netzteil.set_curr(Convert.ToInt16(soll_channel), soll_strom);
+                     this.dev_netzteil.set_output(Convert.ToInt16(soll_channel), true);
 
                     step =8;
 
                     // Worked example: von 5, bis 12 and 7 steps give a width of (12 - 5) / 7 = 1.0
                     // V. If bis is below von, the width is negative and the ramp goes down.
-                    double Schrittweite = (Convert.ToDouble(X_soll_spanung_bis) -Convert.ToDouble(X_soll_spanung_von))/Convert.ToInt32(X_soll_rampen_schrite);
+                    double Schrittweite = (Convert.ToDouble(soll_spannung_bis) -Convert.ToDouble(soll_spannung_von))/Convert.ToInt32(soll_rampen_schritte);
 
-                    double AktSpannung = Convert.ToDouble(X_soll_spanung_von);
+                    double rampen_spannung = Convert.ToDouble(soll_spannung_von);
                     bool gefunden = false;
                     double aktStrom = 0;
                     double aktSpannung = 0;
 
-                    for (int A=0; A< Convert.ToInt32(X_soll_rampen_schrite); A++)
+                    for (int A=0; A< Convert.ToInt32(soll_rampen_schritte); A++)
                     {                        
                         // The step is added before each setting, so the first ramp voltage is von
                         // + width (6 V in the example). The start value von itself was already
                         // applied before the loop.
-                        AktSpannung = AktSpannung + Schrittweite;
-                        this.dev_netzteil.set_volt(Convert.ToInt16(X_soll_chanal), AktSpannung.ToString());
-                        this.dev_netzteil.waitVolt_output(Convert.ToInt16(X_soll_chanal), AktSpannung.ToString());
+                        rampen_spannung = rampen_spannung + Schrittweite;
+                        this.dev_netzteil.set_volt(Convert.ToInt16(soll_channel), rampen_spannung.ToString());
+                        this.dev_netzteil.waitVolt_output(Convert.ToInt16(soll_channel), rampen_spannung.ToString());
                         // Each step holds at least 500 ms after waitVolt_output returns. A ramp of
                         // n passes therefore takes at least n * 0.5 s.
                         System.Threading.Thread.Sleep(500);
 
-                        var curr = this.dev_netzteil.get_Curr_output(Convert.ToInt16(X_soll_chanal));
+                        var curr = this.dev_netzteil.get_Curr_output(Convert.ToInt16(soll_channel));
 
                         // The current is parsed with the invariant culture, so the supply's text
                         // is read with '.' as the decimal point.
-                        aktStrom = Convert.ToDouble(this.dev_netzteil.get_Curr_output(Convert.ToInt16(X_soll_chanal)), System.Globalization.CultureInfo.InvariantCulture);
+                        aktStrom = Convert.ToDouble(this.dev_netzteil.get_Curr_output(Convert.ToInt16(soll_channel)), System.Globalization.CultureInfo.InvariantCulture);
 
-                        aktSpannung = Convert.ToDouble(this.dev_netzteil.get_Volt_output(Convert.ToInt16(X_soll_chanal)));
-                        double testwert = Convert.ToDouble(X_soll_rampen_bis_strom);
+                        aktSpannung = Convert.ToDouble(this.dev_netzteil.get_Volt_output(Convert.ToInt16(soll_channel)));
+                        double testwert = Convert.ToDouble(soll_rampen_bis_strom);
                         // Both comparisons are strict, so a current exactly equal to the threshold
                         // does not stop the ramp.
                         if (!chk_006_wert_fallend.Checked && aktStrom > testwert)
@@ -812,42 +812,42 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             {
                 step = 0;
                              
-                string X_led_prufung_soll_Wert = "";
+                string led_soll_wert = "";
 
-                if (!get_parameter_value("cmb_007_led_auswahl", ref X_led_prufung_soll_Wert))
+                if (!get_parameter_value("cmb_007_led_auswahl", ref led_soll_wert))
                 {
                     return false;
                 }                
 
                 string Plasma_Bild;
                 step = 1;
-                if (X_led_prufung_soll_Wert == "rot")
+                if (led_soll_wert == "rot")
                     Plasma_Bild = "bildpunkte_plasma_red.shsw";
-                else if (X_led_prufung_soll_Wert == "grün")
+                else if (led_soll_wert == "grün")
                     Plasma_Bild = "bildpunkte_plasma_green.shsw";
-                else if (X_led_prufung_soll_Wert == "gelb")
+                else if (led_soll_wert == "gelb")
                     Plasma_Bild = "bildpunkte_plasma_yellow.shsw";
-                else if (X_led_prufung_soll_Wert == "aus")
+                else if (led_soll_wert == "aus")
                     Plasma_Bild = "bildpunkte_plasma_none.shsw";
-                else if (X_led_prufung_soll_Wert == "Link")
+                else if (led_soll_wert == "Link")
                     Plasma_Bild = "bildpunkte_plasma_link.shsw";
-                else if (X_led_prufung_soll_Wert == "Überspannung")
+                else if (led_soll_wert == "Überspannung")
                     Plasma_Bild = "bildpunkte_plasma_ue-volt.shsw";
-                else if (X_led_prufung_soll_Wert == "warten auf Modulstart US1")
+                else if (led_soll_wert == "warten auf Modulstart US1")
                     Plasma_Bild = "bildpunkte_plasma_wait_start.shsw";
-                else if (X_led_prufung_soll_Wert == "warten auf Modulstart US2")
+                else if (led_soll_wert == "warten auf Modulstart US2")
                     Plasma_Bild = "bildpunkte_plasma_wait_US2.shsw";
-                else if (X_led_prufung_soll_Wert == "Config")
+                else if (led_soll_wert == "Config")
                     Plasma_Bild = "bildpunkte_plasma_config_red.shsw";
-                else if (X_led_prufung_soll_Wert == "Bus-Run")
+                else if (led_soll_wert == "Bus-Run")
                     Plasma_Bild = "bildpunkte_plasma_bus_green.shsw";
-                else if (X_led_prufung_soll_Wert == "US1 ROT")
+                else if (led_soll_wert == "US1 ROT")
                     Plasma_Bild = "bildpunkte_plasma_us1_red.shsw";
-                else if (X_led_prufung_soll_Wert == "US2 ROT")
+                else if (led_soll_wert == "US2 ROT")
                     Plasma_Bild = "bildpunkte_plasma_us2_red.shsw";
-                else if (X_led_prufung_soll_Wert == "US1 Grün")
+                else if (led_soll_wert == "US1 Grün")
                     Plasma_Bild = "bildpunkte_plasma_us1_green.shsw";
-                else if (X_led_prufung_soll_Wert == "US2 Grün")
+                else if (led_soll_wert == "US2 Grün")
                     Plasma_Bild = "bildpunkte_plasma_us2_green.shsw";
                 else
                 {

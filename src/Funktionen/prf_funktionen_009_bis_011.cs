@@ -306,13 +306,13 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 step = 2;
                 int channel = Convert.ToInt16(tmp_channel);
                 step = 3;
-                string output_volt = dev_netzteil.get_Curr_output(Convert.ToInt16(tmp_channel));
+                string output_strom = dev_netzteil.get_Curr_output(Convert.ToInt16(tmp_channel));
                 step = 10;
                 result = new ergebniss();
                 Ergebniss = new ergebniss();
                 // The device reply is parsed with the invariant culture, so a dot is the decimal
                 // separator.
-                Ergebniss.value = Convert.ToDouble(output_volt, CultureInfo.InvariantCulture);
+                Ergebniss.value = Convert.ToDouble(output_strom, CultureInfo.InvariantCulture);
                 // The stored limits may be saved with a decimal comma, depending on the culture at
                 // the time of saving; replacing the comma with a dot before the invariant parse
                 // makes "0,250" read as 0.25.
@@ -571,8 +571,8 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             this.chk_011_exit_testmode.Text = "Testmodus beenden";
             this.chk_011_exit_testmode.UseVisualStyleBackColor = true;
             // Subscribed before the adapter list is filled, so a later Checked load from the
-            // parameters also runs make_011_tesmodus, which resets the radio buttons.
-            chk_011_exit_testmode.CheckedChanged += make_011_tesmodus;
+            // parameters also runs make_011_testmodus, which resets the radio buttons.
+            chk_011_exit_testmode.CheckedChanged += make_011_testmodus;
 
                Tuple<string[], string[], int>  adapter;
             if (cls_mvk_funkt!= null)
@@ -603,7 +603,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             // Registered after filling, so adding the initial items does not fire the correction
             // handler.
             if (this.cmb_netzwerkadapter != null)
-                this.cmb_netzwerkadapter.SelectedIndexChanged += make_011_cmb_netzwerkadapter_korektur;
+                this.cmb_netzwerkadapter.SelectedIndexChanged += make_011_cmb_netzwerkadapter_korrektur;
             //
             // lbl_011_current_network_adapter
             // 
@@ -629,7 +629,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         /// selected type. Unchecking unlocks them and clears every radio and only-IP selection, so
         /// the previous choice is lost in both directions.
         /// </summary>
-        private void make_011_tesmodus(object sender, EventArgs e)
+        private void make_011_testmodus(object sender, EventArgs e)
         {
            if (chk_011_exit_testmode.Checked)
            {

@@ -32,7 +32,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
         /// back to the adapter shown in lbl_011_current_network_adapter. If that name is not in the
         /// list, FindStringExact returns -1, the indexer throws, and the separator stays selected.
         /// </summary>
-        private void make_011_cmb_netzwerkadapter_korektur(object sender, EventArgs e)
+        private void make_011_cmb_netzwerkadapter_korrektur(object sender, EventArgs e)
         {
             if (cmb_netzwerkadapter.SelectedItem.ToString() == "--------------gelöschte Netzwerkadapter-----------------------")
             {

@@ -535,25 +535,25 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 {int i = -99; lst_mvk_find(txt_cpuident_ip, ref i);cls_mvk_funkt = ablauf_Infos.lst_cls_Mvk[i];}
                 this.step = 8;
 
-                string reseult_value = "";
+                string result_value = "";
                 // The requests differ only in the last byte, which is chosen by the selection.
                 // They are tested in the order FDO-B, FDO-A, FHEAD-A, FHEAD-B, IOL. If none is
-                // "True", reseult_value stays empty and the result is just "0x".
+                // "True", result_value stays empty and the result is just "0x".
                 if (rdb_cpuident_fdob == "True")
                 { byte[] send_soll = new byte[] { 0x00, 0x09, 0x00, 0x0a, 0x0b, 0x00, 0x00, 0x00, 0x05 };
-                    if (!cls_mvk_funkt.send_read_request_byteStr_swap(send_soll, ref reseult_value)) return false; }
+                    if (!cls_mvk_funkt.send_read_request_byteStr_swap(send_soll, ref result_value)) return false; }
                 else if (rdb_cpuident_fdoa == "True")
                 { byte[] send_soll = new byte[] { 0x00, 0x09, 0x00, 0x0a, 0x0b, 0x00, 0x00, 0x00, 0x04 };
-                    if (!cls_mvk_funkt.send_read_request_byteStr_swap(send_soll, ref reseult_value)) return false; }
+                    if (!cls_mvk_funkt.send_read_request_byteStr_swap(send_soll, ref result_value)) return false; }
                 else if (rdb_cpuident_fheada == "True")
                 { byte[] send_soll = new byte[] { 0x00, 0x09, 0x00, 0x0a, 0x0b, 0x00, 0x00, 0x00, 0x02 };
-                    if (!cls_mvk_funkt.send_read_request_byteStr_swap(send_soll, ref reseult_value)) return false; }
+                    if (!cls_mvk_funkt.send_read_request_byteStr_swap(send_soll, ref result_value)) return false; }
                 else if (rdb_cpuident_fheadb == "True")
                 { byte[] send_soll = new byte[] { 0x00, 0x09, 0x00, 0x0a, 0x0b, 0x00, 0x00, 0x00, 0x03 };
-                    if (!cls_mvk_funkt.send_read_request_byteStr_swap(send_soll, ref reseult_value)) return false; }
+                    if (!cls_mvk_funkt.send_read_request_byteStr_swap(send_soll, ref result_value)) return false; }
                 else if (rdb_cpuident_IOL == "True")
                 { byte[] send_soll = new byte[] { 0x00, 0x09, 0x00, 0x0a, 0x0b, 0x00, 0x00, 0x00, 0x01 };
-                    if (!cls_mvk_funkt.send_read_request_byteStr_swap(send_soll, ref reseult_value)) return false; }
+                    if (!cls_mvk_funkt.send_read_request_byteStr_swap(send_soll, ref result_value)) return false; }
                 this.step = 10;
 
 
@@ -561,7 +561,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 this.Ergebniss = new ergebniss() { };
                 // Dashes are removed and a prefix is added. For example, "12-AB-34" becomes
                 // "0x12AB34".
-                this.Ergebniss.text = "0x" + reseult_value.Replace("-", string.Empty) ;
+                this.Ergebniss.text = "0x" + result_value.Replace("-", string.Empty) ;
                 // No comparison is made: every run that reaches this point is rated good.
                 this.Ergebniss.bewertung = true;
 
