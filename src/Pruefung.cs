@@ -136,12 +136,7 @@ namespace Prüfsystem.Prueffunktionen
 		public int get_funktionen_count()
 		{
 
-			int anzahl = 0;
-
-
-			anzahl = funktionen.Count;
-
-			return anzahl;
+			return funktionen.Count;
 		}
 
 		/// <summary>
@@ -195,11 +190,7 @@ namespace Prüfsystem.Prueffunktionen
 			if (check_editor_freigabe())
 			{
 
-				// The new instance is overwritten on the next line; only the element taken from
-				// the list is moved.
-				prf_funktionen func = new prf_funktionen(ablauf_Infos);
-
-				func = funktionen[oldidx];
+				prf_funktionen func = funktionen[oldidx];
 				// After the removal, newidx counts positions in the shortened list; moving from 2
 				// to 5 in a list of six puts the item last.
 				funktionen.RemoveAt(oldidx);

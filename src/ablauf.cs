@@ -333,8 +333,7 @@ namespace Prüfsystem.Prueffunktionen
         /// </summary>
         public void move_pruefung(int oldidx, int newidx)
         {
-            pruefung prf = new pruefung(ablauf_Infos);
-            prf = lst_pruefungen[oldidx];
+            pruefung prf = lst_pruefungen[oldidx];
             lst_pruefungen.RemoveAt(oldidx);
 
             lst_pruefungen.Insert(newidx, prf);
@@ -403,7 +402,7 @@ namespace Prüfsystem.Prueffunktionen
         {
             try
             {
-                string[] lst_lines = ablauf_Infos.FileHdl.read_config(true, $"gruppen", $"Ablauf\\{ablauf_name}", false);
+                string[] lst_lines = ablauf_Infos.FileHdl.read_config(true, "gruppen", $"Ablauf\\{ablauf_name}", false);
                 foreach (string line in lst_lines)
                 {
                     string[] tmp = line.Split(';');
@@ -431,7 +430,7 @@ namespace Prüfsystem.Prueffunktionen
                 {
                     lines[i] = lst_gruppen[i];
                 }
-                string name = $"gruppen";
+                string name = "gruppen";
                 ablauf_Infos.FileHdl.save_config(name, $"Ablauf\\{ablauf_name}", lines, ablauf_Infos.pruefporg_version);
                 return true;
             }
@@ -457,7 +456,7 @@ namespace Prüfsystem.Prueffunktionen
         {
             if (lst_pruefungen.Count == 0)
                 return 0;
-            double wert = (double)(100.0 / lst_pruefungen.Count) * current_idx;
+            double wert = 100.0 / lst_pruefungen.Count * current_idx;
             return Convert.ToInt16(wert);
         }
 
@@ -1255,14 +1254,12 @@ namespace Prüfsystem.Prueffunktionen
             for (int i = 0; i < lst_pruefungen.Count; i++)
             {
                 pruefung prf = lst_pruefungen[i];
-                string prf_txt = prf.nummer + " - " + prf.Name + " - " + prf.Beschreibung;
                 for (int ii = 0; ii < prf.get_funktionen_count(); ii++)
                 {
                     Funktionen.prf_funktionen funktion = prf.get_funktionen(ii);
                     if (funktion.id == id)
                     {
-                        Panel panel_tmp = funktion.get_panel_edit_paramter(10, 10, false);
-                        return panel_tmp;
+                        return funktion.get_panel_edit_paramter(10, 10, false);
                     }
                 }
             }
@@ -1277,11 +1274,9 @@ namespace Prüfsystem.Prueffunktionen
             for (int i = 0; i < lst_pruefungen.Count; i++)
             {
                 pruefung prf = lst_pruefungen[i];
-                string prf_txt = prf.nummer + " - " + prf.Name + " - " + prf.Beschreibung;
                 if (prf.pruefungs_ID == pruefungs_ID)
                 {
-                    Panel panel_tmp = prf.get_prf_panel(10, 10);
-                    return panel_tmp;
+                    return prf.get_prf_panel(10, 10);
                 }
             }
             return null;

@@ -644,7 +644,6 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                      }
 
                      step = 3;
-                     int channel = Convert.ToInt16(soll_channel);
 
                      // Voltage and current limit are written before the output is switched on, so
                      // the channel is enabled with these settings.

@@ -145,9 +145,6 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 if (!get_parameter_value("num_009_channel", ref tmp_channel))
                     return (false);
                 step = 2;
-                // Converts the text once here only so that a non-numeric channel throws before the
-                // device is addressed; the value is not used afterwards.
-                int channel = Convert.ToInt16(tmp_channel);
                 step = 3;
                 string output_volt = dev_netzteil.get_Volt_output(Convert.ToInt16(tmp_channel));
                 step = 10;
@@ -304,7 +301,6 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 if (!get_parameter_value("num_010_channel", ref tmp_channel))
                     return (false);
                 step = 2;
-                int channel = Convert.ToInt16(tmp_channel);
                 step = 3;
                 string output_strom = dev_netzteil.get_Curr_output(Convert.ToInt16(tmp_channel));
                 step = 10;
@@ -582,12 +578,9 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 cls_mvk_funkt = new mvk(null, null);
                 adapter = cls_mvk_funkt.adapternames;
             }
-            // These arrays are replaced by the tuple's own arrays on the next two lines. The loop
-            // relies on Item3 not exceeding either array length, or indexing throws.
-            string[] adapter_name = new string[adapter.Item3];
-            string[] adapter_ip = new string[adapter.Item3];
-            adapter_name = adapter.Item1;
-            adapter_ip = adapter.Item2;
+            // The loop relies on Item3 not exceeding either array length, or indexing throws.
+            string[] adapter_name = adapter.Item1;
+            string[] adapter_ip = adapter.Item2;
             int count = adapter.Item3;
             // Füllen der Combobox mit den Netzwerkkarten.
             for (int i = 0; i < count; i++)

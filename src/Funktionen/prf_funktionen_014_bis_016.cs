@@ -1,7 +1,5 @@
 using System;
 using System.Text;
-using System.Linq.Expressions;
-using System.IO.Compression;
 using System.Windows.Forms;
 using System.Drawing;
 

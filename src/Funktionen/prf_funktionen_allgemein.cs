@@ -240,10 +240,9 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                     }
                 }
             }
-            catch (Exception ex)
+            catch
             {
                 // The error is swallowed, and saving goes on with whatever the list holds.
-                string Exmessage = ex.Message;
             }
 
 
@@ -295,7 +294,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 {
                     // A line without ';' makes split[1] throw, which fails the whole load.
                     string[] split = cfg[x].Split(';');
-                    prf_funktionen.paramteter tmp; tmp = new prf_funktionen.paramteter();
+                    paramteter tmp = new paramteter();
                     //Assing values to c_para
                     tmp.name = split[0];
                     // An empty value leaves value_0 null, and get_parameter_value treats that
@@ -400,9 +399,8 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
 
                 return pal_paramter;
             }
-            catch (Exception ex)
+            catch
             {
-                string msg = ex.Message;
                 return null;
             }
 
@@ -500,7 +498,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
             //
             // btn_ok
             //
-            btn_ok.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            btn_ok.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
             btn_ok.Image = PruefablaufLibrary.Properties.Resources.OK;
             btn_ok.Location = new System.Drawing.Point(406, 335);
             btn_ok.Name = "btn_ok";
