@@ -7,7 +7,7 @@ using Prüfsystem.Prueffunktionen;
 using Prüfsystem.Prueffunktionen.Funktionen;
 using Xunit;
 
-/// <summary>The sequence jobs J1 to J11 through ablauf, as a host uses it.</summary>
+/// <summary>Loading, editing, saving and running a sequence through ablauf, as a host uses it.</summary>
 public class AblaufTests
 {
     static readonly string[] Versorgung = { "num_001_channel", "1", "num_001_strom", "1", "num_001_spannung", "24" };
@@ -29,7 +29,7 @@ public class AblaufTests
         Enumerable.Range(0, f.get_parameter_count()).Select(f.get_parameter).First(p => p.name == name).value_0;
 
     [Fact]
-    public void J1_J2_J4_loads_tests_steps_parameters_and_groups_and_lists_sequences()
+    public void Loads_tests_steps_parameters_and_groups_and_lists_sequences()
     {
         using (var b = Zwei())
         {
@@ -48,7 +48,7 @@ public class AblaufTests
     }
 
     [Fact]
-    public void J3_save_makes_a_backup_then_writes_tests_steps_and_sequence()
+    public void Save_makes_a_backup_then_writes_tests_steps_and_sequence()
     {
         using (var b = Zwei())
         {
@@ -70,7 +70,7 @@ public class AblaufTests
     }
 
     [Fact]
-    public void J5_J9_editor_view_lists_tests_and_steps_and_sets_all_active()
+    public void Editor_view_lists_tests_and_steps_and_sets_all_active()
     {
         using (var b = Zwei())
         {
@@ -102,7 +102,7 @@ public class AblaufTests
     }
 
     [Fact]
-    public void J6_edit_panels_save_the_test_and_the_step_parameters()
+    public void Edit_panels_save_the_test_and_the_step_parameters()
     {
         using (var b = Zwei())
         {
@@ -127,7 +127,7 @@ public class AblaufTests
 
     /// <summary>A Y rail of the other matrix variant (012) and a range no longer listed (026) stay through load and save.</summary>
     [Fact]
-    public void J1_J3_stored_values_the_editor_does_not_list_keep_their_steps()
+    public void Stored_values_the_editor_does_not_list_keep_their_steps()
     {
         using (var b = new Bank())
         {
@@ -143,7 +143,7 @@ public class AblaufTests
     }
 
     [Fact]
-    public void J7_every_step_type_can_be_added_shows_its_panel_and_is_found_by_name()
+    public void Every_step_type_can_be_added_shows_its_panel_and_is_found_by_name()
     {
         using (var b = Zwei())
         {
@@ -169,7 +169,7 @@ public class AblaufTests
     }
 
     [Fact]
-    public void J8_editing_without_the_key_file_changes_nothing()
+    public void Editing_without_the_key_file_changes_nothing()
     {
         using (var b = Zwei())
         {
@@ -190,7 +190,7 @@ public class AblaufTests
     }
 
     [Fact]
-    public void J10_run_fills_group_test_and_step_rows_and_resets_the_instruments()
+    public void Run_fills_group_test_and_step_rows_and_resets_the_instruments()
     {
         using (var b = Zwei())
         {
@@ -214,7 +214,7 @@ public class AblaufTests
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void J10_a_failed_evaluation_stops_the_run_unless_continue_on_error(bool weiter)
+    public void A_failed_evaluation_stops_the_run_unless_continue_on_error(bool weiter)
     {
         using (var b = Zwei())
         {
@@ -230,7 +230,7 @@ public class AblaufTests
     }
 
     [Fact]
-    public void J10_group_filter_runs_only_the_named_groups()
+    public void Group_filter_runs_only_the_named_groups()
     {
         using (var b = Zwei())
         {
@@ -243,7 +243,7 @@ public class AblaufTests
     }
 
     [Fact]
-    public void J11_a_failed_step_stops_the_run_with_its_error_text_and_resets()
+    public void A_failed_step_stops_the_run_with_its_error_text_and_resets()
     {
         using (var b = Zwei())
         {
@@ -267,7 +267,7 @@ public class AblaufTests
     [InlineData(1)]
     [InlineData(-1)]
     [InlineData(3)]
-    public void J11_a_failed_step_outside_the_evaluation_step_stops_the_run_shows_the_failure_and_resets(int bewertung)
+    public void A_failed_step_outside_the_evaluation_step_stops_the_run_shows_the_failure_and_resets(int bewertung)
     {
         using (var b = new Bank())
         {
@@ -291,7 +291,7 @@ public class AblaufTests
     }
 
     [Fact]
-    public void J11_cancel_is_seen_before_the_next_test_and_cleared_for_the_next_run()
+    public void Cancel_is_seen_before_the_next_test_and_cleared_for_the_next_run()
     {
         using (var b = Zwei())
         {
@@ -307,7 +307,7 @@ public class AblaufTests
     }
 
     [Fact]
-    public void J11_missing_instruments_give_false_and_an_error()
+    public void Missing_instruments_give_false_and_an_error()
     {
         using (var b = Zwei())
         {

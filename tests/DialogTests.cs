@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
 
-/// <summary>The run's prompts (J11): answered from the test through the message box's buttons.</summary>
+/// <summary>The run's prompts: answered from the test through the message box's buttons.</summary>
 public class DialogTests
 {
     static Timer Antworte(params string[] knoepfe) => Antworte(null, knoepfe);
