@@ -875,7 +875,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
 
         #endregion
 
-        #region  008 Martix Set CrossPoint
+        #region  008 Matrix Set CrossPoint
 
         public bool prf_008_matrix_set_cross_init()
             {

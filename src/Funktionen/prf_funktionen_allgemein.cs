@@ -113,10 +113,7 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
 
 
         /// <summary>
-        /// Standart Konstruktor
-        /// </summary>
-        /// <summary>
-        /// Standard Construcktor
+        /// Standard Konstruktor
         /// </summary>
         public prf_funktionen(stc_ablauf_infos ablauf_Infos)
         {
