@@ -112,6 +112,7 @@ public class AblaufTests
             Klick(prf_panel, "btn_pruefung_ok");
 
             Panel schritt = abl.edit_prf_funktion("P2F0");
+            Assert.InRange(schritt.Controls.Find("btn_ok", true).Single().Bottom, 0, schritt.Height);
             ((NumericUpDown)schritt.Controls.Find("num_soll_max", true).Single()).Value = 7;
             schritt.Controls.Find("txt_Beschreibung", true).Single().Text = "";
             ((CheckBox)schritt.Controls.Find("chk_aktiviert", true).Single()).Checked = false;

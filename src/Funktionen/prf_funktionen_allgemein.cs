@@ -391,7 +391,6 @@ namespace Prüfsystem.Prueffunktionen.Funktionen
                 pal_paramter.Name = "pal_paramter";
                 pal_paramter.Size = new System.Drawing.Size(505, 378);
                 pal_paramter.TabIndex = 37;
-                pal_paramter.ResumeLayout();
 
 
                 return pal_paramter;
